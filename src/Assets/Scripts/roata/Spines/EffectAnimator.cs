@@ -1,0 +1,14 @@
+using UnityEngine;
+
+using roata;
+
+using Spine.Unity;
+using Spine;
+using utillity;
+
+
+public class EffectAnimator : BasicSpine {
+	public override void onStart (behavior.IAnimationFuction  _spinefuction) {
+		base.onStart (_spinefuction);
+	}
+}

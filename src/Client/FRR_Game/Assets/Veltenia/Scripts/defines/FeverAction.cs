@@ -1,0 +1,127 @@
+using UnityEngine;
+using staticData;
+using utillity;
+using behavior;
+using BasicRenderer;
+using BasicSpine;
+using definition;
+using define;
+
+namespace behavior
+{
+ 	public class FeverAction : ActionRoot, IAnimationFuction , ICommandAction
+	{
+		protected E_Fever		vFever;
+		
+		////////////////////////////////////////////////////////////////////////////////////////////////////
+		
+		public FeverAction() : base()
+		{
+		}
+
+		////////////////////////////////////////////////////////////////////////////////////////////////////
+		
+		public override void onInit(Behavior _behavior, GameObject _me, GameObject _from, GameObject _to)
+		{
+			base.onInit(_behavior, _me, _from, _to);
+			vFever = _me.GetComponent<E_Fever>();
+		}
+		
+		public override void onStart(GameObject _me, GameObject _from, GameObject _to)
+		{
+			base.onStart(_me, _from, _to);		
+		}
+		
+		public override void onStop()
+		{
+			base.onStop();		
+		}
+		
+		public override void onFinish()
+		{
+			base.onFinish();
+			vFever = null;
+		}
+				
+		public virtual void onEvent(string _animation, string _event)
+		{
+			
+		}
+		
+		public virtual void onAniamtionStart(string _animation)
+		{
+			
+		}
+		
+		public virtual void onAniamtionEnd(string _animation)
+		{
+			
+		}
+
+		public virtual void onCompleteDelegate(string _animation, int loopCount)
+		{			
+			
+		}
+
+		////////////////////////////////////////////////////////////////////////////////////////////////////
+
+		public override bool onActionUpdate(GameObject _me, GameObject _target, float deltaTime )
+		{
+			return base.onActionUpdate( _me, _target, deltaTime );
+		}
+		
+		public override bool onActionLateUpdate(GameObject _me, GameObject _target, float deltaTime)
+		{
+			return base.onActionLateUpdate(_me, _target, deltaTime);
+		}
+
+		////////////////////////////////////////////////////////////////////////////////////////////////////
+		
+		public virtual void 			doRandomAniamtion									( string _category )
+		{
+			if(null != vBehavior)
+			{
+				vBehavior.onChangeAniamtion( _category );
+			}
+		}
+
+		public virtual void 			doAniamtion											( string _category, string _animation )
+		{
+			if(null != vBehavior)
+			{
+				vBehavior.onChangeAniamtion( _category, _animation );
+			}
+		}
+		
+		public virtual void			 	doLoadResource										( string _resources )
+		{
+		}
+
+		public virtual bool 			doDamage											( bool _value )
+		{
+			return false;
+		}
+		
+		public virtual bool				doReturn											()
+		{
+			if(null != vFever)
+			{
+				vFever.doReturn();
+				vFever = null;
+			}
+			
+			return true;
+		}
+
+		public virtual bool				doDeath											()
+		{
+			if(null != vFever)
+			{
+				vFever.doDeath();
+				vFever = null;
+			}	
+				
+			return false;
+		}
+	}
+}

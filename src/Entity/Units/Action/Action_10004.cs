@@ -1,0 +1,85 @@
+using UnityEngine;
+using sg;
+using behavior;
+using define;
+
+namespace behavior
+{
+    public class Action10004 : UnitAction
+    {
+        private float vFeverDistance =0f;
+
+        public Action10004() { }
+
+        public override void onInit(Behavior _behavior, GameObject _me, GameObject _from, GameObject _to)
+        {
+            base.onInit(_behavior, _me, _from, _to);
+        }
+
+        public override void onStart(GameObject _me, GameObject _from, GameObject _to)
+        {
+            base.onStart(_me, _from, _to);
+
+            global.sValue.gWorldTime = 1f;
+            global.sValue.gMapSpeed =vUnit.feverFarPerSec;
+
+			SingletonObject<SoundMgr> .instance .playBGMFromUI ("InGame_DrillSound");
+        }
+
+        public override void onStop()
+        {
+            base.onStop();
+
+			SingletonObject<SoundMgr>.instance .stopBGMFromUI ();
+        }
+
+        public override void onFinish()
+        {
+            base.onFinish();
+        }
+
+        public override void onEvent(string _animation, string _event)
+        {
+        }
+
+        public override void onAniamtionStart(string _animation)
+        {
+        }
+
+        public override void onAniamtionEnd(string _animation)
+        {
+        }
+
+        public override void onCompleteDelegate(string _animation, int loopCount)
+        {
+        }
+
+        public override bool onActionUpdate(GameObject _me, GameObject _target, float deltaTime)
+        {
+            bool result = base.onActionUpdate(_me, _target, deltaTime);
+
+            vUnit.inGameInfomation.fever -= deltaTime * (vUnit.feverMax / (vUnit.feverPerSec ));
+			if ( vUnit .inGameInfomation .fever <=0f )
+			{
+				pushCommand(sFunction.createBehaviorCommand("doAnimation:basic:drill_ing", this));
+
+				vUnit.ingameUI.onFinishFever ();
+
+				if ( ! vUnit.itemFever .isDefaultFever )
+				{
+					vUnit.workTime = 0f;
+				}
+
+				vUnit.itemFever = null;
+			}
+
+            return result;
+        }
+
+        public override bool onActionLateUpdate(GameObject _me, GameObject _target, float deltaTime)
+        {
+            bool result = base.onActionLateUpdate(_me, _target, deltaTime);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class FeverCollider : BasicCollider
+{
+    public void onStart()
+    {
+    }
+
+    public void onFinish()
+    {
+    }
+}

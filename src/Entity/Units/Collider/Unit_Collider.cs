@@ -1,0 +1,14 @@
+using UnityEngine;
+using sg;
+using define;
+
+public class UnitCollider : BasicCollider
+{
+    public void onStart()
+    {
+    }
+
+    public void onFinish()
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class CheckStar : MonoBehaviour
+{
+    #region member obejct value .
+    [SerializeField]
+    private UISprite[]                              vStarSprite;
+    #endregion
+    #region member value .
+    #endregion
+
+    public void onParser(int _count)
+    {
+        for( int i = 0 ; i < vStarSprite.Length ; ++i )
+        {
+            vStarSprite[i].gameObject.SetActive(false);
+        }
+
+        for( int len = 0 ; len < _count ; ++len )
+        {
+            vStarSprite[len].gameObject.SetActive(true);
+        }
+    }
+}
