@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using libUtillity;
 using staticData;
 using sg;
 using GameCenter;

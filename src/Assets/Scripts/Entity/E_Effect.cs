@@ -163,12 +163,12 @@ public class E_Effect : Entity, IAnimation, IAnimationFuction
 		if (1ul <= _effectIdx && _effectIdx <= 6ul) {
 			switch(_effectIdx - 1ul) {
 			case 0:
-				vBehavior.pushAction(vEffect.skin, "end", sFunction.createAction(30003ul));
+				vBehavior.pushAction(vEffect.skin, "end", behavior.sFunction.createAction(30003ul));
 				vCategory = vEffect.skin;
 				vCode = "end";
 				break;
 			case 1:
-				vBehavior.pushAction(vEffect.skin, "end", sFunction.createAction(30004ul));
+				vBehavior.pushAction(vEffect.skin, "end", behavior.sFunction.createAction(30004ul));
 				vCategory = vEffect.skin;
 				vCode = "end";
 				SingletonObject<SoundMgr>.instance.playEffectFromWorld("InGame_Coin");
@@ -176,22 +176,22 @@ public class E_Effect : Entity, IAnimation, IAnimationFuction
                 animator.transform.localScale = Vector3.one * 1f;
 				break;
 			case 2:
-				vBehavior.pushAction(vEffect.skin, "end", sFunction.createAction(30004ul));
+				vBehavior.pushAction(vEffect.skin, "end", behavior.sFunction.createAction(30004ul));
 				vCategory = vEffect.skin;
 				vCode = "end";
 				break;
 			case 3:
-				vBehavior.pushAction(vEffect.skin, "end", sFunction.createAction(30004ul));
+				vBehavior.pushAction(vEffect.skin, "end", behavior.sFunction.createAction(30004ul));
 				vCategory = vEffect.skin;
 				vCode = "end";
 				break;
 			case 4:
-				vBehavior.pushAction(vEffect.skin, "end", sFunction.createAction(30004ul));
+				vBehavior.pushAction(vEffect.skin, "end", behavior.sFunction.createAction(30004ul));
 				vCategory = vEffect.skin;
 				vCode = "end";
 				break;
 			case 5:
-				vBehavior.pushAction(vEffect.skin, "end", sFunction.createAction(30004ul));
+				vBehavior.pushAction(vEffect.skin, "end", behavior.sFunction.createAction(30004ul));
 				vCategory = vEffect.skin;
 				vCode = "end";
 

@@ -221,9 +221,9 @@ public class E_Fever : Entity, IAnimation, IAnimationFuction
 					vCollider.setCollider(@global.sFunction.toVector2(0.0f, 0.5f), Vector2.one);
 				}
 
-				vBehavior.pushAction(vFever.skin, "begin", sFunction.createAction(20001));
-				vBehavior.pushAction(vFever.skin, "run", sFunction.createAction(20003));
-				vBehavior.pushAction(vFever.skin, "end", sFunction.createAction(20004));
+				vBehavior.pushAction(vFever.skin, "begin", behavior.sFunction.createAction(20001));
+				vBehavior.pushAction(vFever.skin, "run", behavior.sFunction.createAction(20003));
+				vBehavior.pushAction(vFever.skin, "end", behavior.sFunction.createAction(20004));
 
 				vAnimator.pushLoofAniamtion("run");
 
@@ -250,9 +250,9 @@ public class E_Fever : Entity, IAnimation, IAnimationFuction
 
 				vCode = "begin";
 
-				vBehavior.pushAction(vFever.skin, "begin", sFunction.createAction(20005));
-				vBehavior.pushAction(vFever.skin, "run", sFunction.createAction(20006));
-				vBehavior.pushAction(vFever.skin, "end", sFunction.createAction(20004));
+				vBehavior.pushAction(vFever.skin, "begin", behavior.sFunction.createAction(20005));
+				vBehavior.pushAction(vFever.skin, "run", behavior.sFunction.createAction(20006));
+				vBehavior.pushAction(vFever.skin, "end", behavior.sFunction.createAction(20004));
 
 				vAnimator.pushLoofAniamtion("run");
 
@@ -270,9 +270,9 @@ public class E_Fever : Entity, IAnimation, IAnimationFuction
 					vAnimator.onLoadSkeletonDataAsset(E_GameResourceMgr.gGameResourceMgr.getSpineSkeleton(vFever.category, vFever.code));
 				}
 
-				vBehavior.pushAction("default", "begin", sFunction.createAction(20007));
-				vBehavior.pushAction("default", "ing", sFunction.createAction(20008));
-				vBehavior.pushAction("default", "end", sFunction.createAction(20004));
+				vBehavior.pushAction("default", "begin", behavior.sFunction.createAction(20007));
+				vBehavior.pushAction("default", "ing", behavior.sFunction.createAction(20008));
+				vBehavior.pushAction("default", "end", behavior.sFunction.createAction(20004));
 
 				vAnimator.pushLoofAniamtion("ing");
 

@@ -2,13 +2,10 @@ using UnityEngine;
 using System;
 
 using utillity;
-using weekSystem;
 using define;
 using Integration;
-using extendsData;
 
 using sg;
-using DG.Tweening;
 
 public class BlockCollider : BasicCollider
 {

@@ -1,15 +1,11 @@
 using UnityEngine;
 
-using DG.Tweening;
-using strings;
 using sg;
 
 using define;
-using extendsData;
 using staticData;
 
 using Integration;
-using weekSystem;
 using utillity;
 
 public class Block : MonoBehaviour

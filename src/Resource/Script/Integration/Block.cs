@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using libUtillity;
 
 
 namespace Integration

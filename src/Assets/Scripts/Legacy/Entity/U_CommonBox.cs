@@ -171,7 +171,7 @@ public class E_OkBox : Entity
 	}
 
 
-	public static void create(string _title,string _detail,closeAction _Action){
+	public static void create(string title,string desc,closeAction ok_closeaction = null){
 		GameObject obj = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>("common","","okbox");
 		
 		if(null == obj){
@@ -180,9 +180,9 @@ public class E_OkBox : Entity
 
 
 		E_OkBox _okBox = obj.GetComponent<E_OkBox>();
-		_okBox.setTitle(_title);
-		_okBox.setDetail(_detail);
-		_okBox.pf_closeAction = _Action;
+		_okBox.setTitle(title);
+		_okBox.setDetail(desc);
+		_okBox.pf_closeAction = ok_closeaction;
 	}
 
 	public void onPressExit(){

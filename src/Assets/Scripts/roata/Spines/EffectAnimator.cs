@@ -7,7 +7,7 @@ using Spine;
 using utillity;
 
 
-public class EffectAnimator : BasicSpine {
+public class EffectAnimator : roata.BasicSpine {
 	public override void onStart (behavior.IAnimationFuction  _spinefuction) {
 		base.onStart (_spinefuction);
 	}

@@ -7,7 +7,7 @@ using Spine;
 using utillity;
 
 
-public class FeverAnimator : BasicSpine {
+public class FeverAnimator : roata.BasicSpine {
 	public override void onStart (behavior.IAnimationFuction  _spinefuction) {
 		base.onStart (_spinefuction);
 	}

@@ -7,7 +7,7 @@ using Spine;
 using utillity;
 
 
-public class FiringAnimator : BasicSpine {
+public class FiringAnimator : roata.BasicSpine {
 	public override void onStart (behavior.IAnimationFuction  _spinefuction) {
 		base.onStart (_spinefuction);
 	}

@@ -7,7 +7,7 @@ using Spine;
 using utillity;
 
 
-public class TempleAnimator : BasicSpine {
+public class TempleAnimator : roata.BasicSpine {
 	public override void onStart (behavior.IAnimationFuction  _spinefuction) {
 		base.onStart (_spinefuction);
 	}

@@ -7,7 +7,7 @@ using Spine;
 using utillity;
 
 
-public class UnitAnimator : BasicSpine {
+public class UnitAnimator : roata.BasicSpine {
 	public override void onStart (behavior.IAnimationFuction  _spinefuction) {
 		base.onStart (_spinefuction);
 	}

@@ -2,7 +2,6 @@ using UnityEngine;
 using global;
 using sg;
 using define;
-using Tables;
 using staticData;
 using Integration;
 public class E_ShopInfoSlot : EntityScrollSlot 

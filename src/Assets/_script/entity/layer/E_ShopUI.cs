@@ -3,7 +3,6 @@ using Integration;
 using global;
 using sg;
 using define;
-using Tables;
 using staticData;
 
 public class E_ShopUI : Entity 

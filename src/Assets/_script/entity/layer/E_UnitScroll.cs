@@ -5,7 +5,6 @@ using UnityEngine;
 using global;
 using sg;
 using define;
-using Tables;
 using staticData;
 
 public class E_UnitScroll : EntityScroll

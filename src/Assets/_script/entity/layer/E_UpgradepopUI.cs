@@ -3,7 +3,6 @@ using UnityEngine;
 using global;
 using sg;
 using define;
-using Tables;
 using staticData;
 
 

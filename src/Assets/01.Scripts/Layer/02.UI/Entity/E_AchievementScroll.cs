@@ -109,7 +109,7 @@ public class E_AchievementScroll : EntityScroll,IDataInfomation
 		}
 		StaticDataInfomation _StaticDataInfomation = SingletonObject<GameDataMgr>.instance.getGameData<StaticDataInfomation>(define.GameDataType.StaticDataInfomation);
 
-		foreach (var element in _StaticDataInfomation.achievementses.enumerator)
+		foreach (var element in _StaticDataInfomation.achievementses.vContainPtr)
 		{
 		   if(element.Value.idx != 0)
            {

@@ -219,7 +219,7 @@ public class TiledMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 			Vector3 lCheckPoint = vMapConner[i] + _deltaMove;
 			vMapDumpConner[i] = lCheckPoint;
 			Vector3 lScreenPoint = vScreenConner[i];
-			if (sFunction.isInRect2D(vScreenConner, lCheckPoint)) { lInsideConner++; }
+			if (utillity.sFunction.isInRect2D(vScreenConner, lCheckPoint)) { lInsideConner++; }
 			switch (i)
 			{
 				case 0:
@@ -296,7 +296,7 @@ public class TiledMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 		{
 			Vector3 lScreenPoint = vScreenConner[i];
 			Vector3 lCheckPoint = vMapConner[i];
-			if (sFunction.isInRect2D(vScreenConner, lCheckPoint)) { lInsideConner++; lMoveVector += lScreenPoint - lCheckPoint; }
+			if (utillity.sFunction.isInRect2D(vScreenConner, lCheckPoint)) { lInsideConner++; lMoveVector += lScreenPoint - lCheckPoint; }
 		}
 		lMoveVector.z = 0.0f;
 		if (4 == lInsideConner)

@@ -2,7 +2,6 @@ using UnityEngine;
 using staticData;
 using utillity;
 using behavior;
-using BasicRenderer;
 using BasicSpine;
 using definition;
 using define;

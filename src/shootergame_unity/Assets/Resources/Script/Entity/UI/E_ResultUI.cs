@@ -147,7 +147,7 @@ public class E_ResultUI : Entity , IDataInfomation , ADMobConnect.IADMobEvent , 
 		{
 			if( vSaveInfomation.isUseAdvertising )
 			{
-				ADs.InterstitialList vPoint = ADs.InterstitialList.g01;
+				string vPoint = ADs.InterstitialList.g01;
 				ADMobConnect.onShow( vPoint );
 			}
 		}

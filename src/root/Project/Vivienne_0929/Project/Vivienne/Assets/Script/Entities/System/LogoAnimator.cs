@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LogoAnimator : BasicSpine
+public class LogoAnimator : roata.BasicSpine
 {
     #region member object value .
     #endregion

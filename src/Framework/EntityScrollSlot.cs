@@ -1,0 +1,4 @@
+// One reusable row of an EntityScroll.
+public class EntityScrollSlot : Entity
+{
+}

@@ -1,0 +1,107 @@
+// The base of the game's data (static, save, in-game): load hooks, and listeners told of each write.
+public class GameData
+{
+    protected define.GameDataType vDataType;
+    protected SqliteProperty vDataBase = null;
+
+    private sg.Map<ulong, IIdentity> vListeners = new sg.Map<ulong, IIdentity>();
+
+    ////////////////////////////////////////////////////////////////////////////////////////////////////
+    // 선언 부분.
+
+    //-------------------------------------------------------------------
+    public GameData()
+    {
+        vDataBase = new SqliteProperty();
+        init();
+    }
+
+    //-------------------------------------------------------------------
+    public virtual void init()
+    {
+    }
+
+    //-------------------------------------------------------------------
+    public virtual void destroy()
+    {
+        vListeners.allRemove();
+        if (vDataBase != null)
+        {
+            vDataBase.destroy();
+            vDataBase = null;
+        }
+    }
+
+    //-------------------------------------------------------------------
+    public define.GameDataType p_DataType
+    {
+        get { return vDataType; }
+    }
+
+    ////////////////////////////////////////////////////////////////////////////////////////////////////
+    // 처리 부분.
+
+    //-------------------------------------------------------------------
+    public virtual void gameDataUpDate()
+    {
+    }
+
+    //-------------------------------------------------------------------
+    public virtual void onPause(bool _value)
+    {
+    }
+
+    //-------------------------------------------------------------------
+    public virtual void onResume(bool _value)
+    {
+    }
+
+    //-------------------------------------------------------------------
+    public virtual void loadDataBase()
+    {
+    }
+
+    //-------------------------------------------------------------------
+    public virtual void loadFromDatabase(GameDataMgr _gameDataMgr)
+    {
+    }
+
+    //-------------------------------------------------------------------
+    // connects a listener; an IDataInfomation reads the data at once
+    public void push(IIdentity _source)
+    {
+        vListeners.push(_source.identity, _source);
+
+        IDataInfomation kInfomation = _source as IDataInfomation;
+        if (kInfomation != null)
+        {
+            kInfomation.readFromDataInfomation(this);
+        }
+    }
+
+    //-------------------------------------------------------------------
+    public void remove(IIdentity _source)
+    {
+        vListeners.remove(_source.identity);
+    }
+
+    //-------------------------------------------------------------------
+    // the data changed
+    public void write()
+    {
+        writeData();
+    }
+
+    //-------------------------------------------------------------------
+    protected virtual void writeData()
+    {
+        foreach (IIdentity kSource in vListeners.vValuesArray)
+        {
+            IDataInfomation kInfomation = kSource as IDataInfomation;
+            if (kInfomation != null)
+            {
+                kInfomation.updateFromDataInfomation(this);
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+// The register of entities that talk to each other (ProtocolPool.IProtocol).
+public class ProtocolPool : SingletonObject<ProtocolPool>
+{
+    public interface IProtocol
+    {
+        ulong getIdentity();
+        void connect();
+        void bind(IProtocol _me, IProtocol _target);
+        void unbind();
+        void unbind(IProtocol _me, IProtocol _target);
+        void updateTarget(IProtocol _me, IProtocol _target);
+        void disconnect(IProtocol _me, IProtocol _target);
+        void disconnect();
+    }
+
+    // a link between two protocols, pooled
+    public class ProtocolBind : ClassObjectPool.ClassObject
+    {
+    }
+
+    private sg.Map<ulong, IProtocol> vProtocols = new sg.Map<ulong, IProtocol>();
+
+    //-------------------------------------------------------------------
+    public void connect(IProtocol _protocol)
+    {
+        vProtocols.push(_protocol.getIdentity(), _protocol);
+        _protocol.connect();
+    }
+
+    //-------------------------------------------------------------------
+    public void disconnect(IProtocol _protocol)
+    {
+        if (vProtocols.remove(_protocol.getIdentity()))
+        {
+            _protocol.disconnect();
+        }
+    }
+
+    //-------------------------------------------------------------------
+    public void unbind(IProtocol _protocol)
+    {
+        _protocol.unbind();
+    }
+}
