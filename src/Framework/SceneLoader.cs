@@ -21,12 +21,6 @@ public class SceneLoader
         SingletonObject<LayerMgr>.instance.allRemoveResource(this);
     }
 
-    //-------------------------------------------------------------------
-    public define.SceneType p_SceneType
-    {
-        get { return vSceneType; }
-    }
-
     ////////////////////////////////////////////////////////////////////////////////////////////////////
     // 처리 부분.
 

@@ -44,12 +44,7 @@ namespace UnityEngine
     //-------------------------------------------------------------------
     public class Texture : Object { }
 
-    public class Texture2D : Texture { }
-
-    public class Sprite : Object
-    {
-        public Texture2D texture { get { return Resources.Load<Texture2D>(name); } }
-    }
+    public class Sprite : Object { }
 
     public class Material : Object
     {
@@ -126,9 +121,6 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
 
-        // the one-shot clips played, in order
-        public readonly List<AudioClip> playedOneShots = new List<AudioClip>();
-
         public void Play()
         {
             isPlaying = enabled && clip != null;
@@ -137,7 +129,7 @@ namespace UnityEngine
 
         public void Stop() { isPlaying = false; }
 
-        public void PlayOneShot(AudioClip _clip) { if (enabled && _clip != null) { playedOneShots.Add(_clip); } }
+        public void PlayOneShot(AudioClip _clip) { }
     }
 
     //-------------------------------------------------------------------

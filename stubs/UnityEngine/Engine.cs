@@ -43,11 +43,6 @@ namespace UnityEngine
             Input.endFrame();
         }
 
-        // what the operating system tells the application
-        public static void Focus(bool _focus) { foreach (Component kComponent in allComponents()) { call(kComponent, "OnApplicationFocus", _focus); } }
-
-        public static void Pause(bool _pause) { foreach (Component kComponent in allComponents()) { call(kComponent, "OnApplicationPause", _pause); } }
-
         // OnApplicationQuit, then every object is destroyed
         public static void Quit()
         {

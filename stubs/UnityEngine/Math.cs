@@ -98,11 +98,10 @@ namespace UnityEngine
 
         public Vector3 center { get { return vCenter; } set { vCenter = value; } }
         public Vector3 size { get { return vExtents * 2f; } set { vExtents = value * 0.5f; } }
-        public Vector3 extents { get { return vExtents; } set { vExtents = value; } }
         public Vector3 min { get { return vCenter - vExtents; } }
         public Vector3 max { get { return vCenter + vExtents; } }
 
-        public void SetMinMax(Vector3 _min, Vector3 _max)
+        void SetMinMax(Vector3 _min, Vector3 _max)
         {
             vExtents = (_max - _min) * 0.5f;
             vCenter = _min + vExtents;
@@ -113,12 +112,6 @@ namespace UnityEngine
             Vector3 kMin = min, kMax = max, kOtherMin = _bounds.min, kOtherMax = _bounds.max;
             SetMinMax(new Vector3(Math.Min(kMin.x, kOtherMin.x), Math.Min(kMin.y, kOtherMin.y), Math.Min(kMin.z, kOtherMin.z)),
                       new Vector3(Math.Max(kMax.x, kOtherMax.x), Math.Max(kMax.y, kOtherMax.y), Math.Max(kMax.z, kOtherMax.z)));
-        }
-
-        public bool Contains(Vector3 _point)
-        {
-            Vector3 kMin = min, kMax = max;
-            return _point.x >= kMin.x && _point.x <= kMax.x && _point.y >= kMin.y && _point.y <= kMax.y;
         }
     }
 
@@ -142,7 +135,6 @@ namespace UnityEngine
 
         public static int Range(int _min, int _max) { return _max <= _min ? _min : gRandom.Next(_min, _max); }
         public static float Range(float _min, float _max) { return _min + (float)gRandom.NextDouble() * (_max - _min); }
-        public static float value { get { return (float)gRandom.NextDouble(); } }
 
         // a fixed sequence, for tests
         public static void InitState(int _seed) { gRandom = new System.Random(_seed); }

@@ -10,14 +10,9 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int gNextID = 0;
-
         internal bool vDestroyed = false;
-        readonly int vID = ++gNextID;
 
         public virtual string name { get; set; }
-
-        public int GetInstanceID() { return vID; }
 
         public override string ToString() { return name; }
 
@@ -36,8 +31,6 @@ namespace UnityEngine
         public static implicit operator bool(Object _object) { return !isNull(_object); }
 
         public static void Destroy(Object _object) { Engine.destroy(_object); }
-
-        public static void Destroy(Object _object, float _delay) { Engine.destroy(_object); }
 
         public static void DontDestroyOnLoad(Object _object) { }
 
@@ -92,8 +85,6 @@ namespace UnityEngine
             }
         }
 
-        public int layer { get; set; }
-
         public void SetActive(bool _value)
         {
             if (vActiveSelf == _value) { return; }
@@ -141,8 +132,6 @@ namespace UnityEngine
             return kList.ToArray();
         }
 
-        public T GetComponentInChildren<T>() { T[] kList = GetComponentsInChildren<T>(); return kList.Length > 0 ? kList[0] : default(T); }
-
         public T[] GetComponentsInChildren<T>()
         {
             List<T> kList = new List<T>();
@@ -169,8 +158,6 @@ namespace UnityEngine
         public Component GetComponent(Type _type) { return vGameObject.GetComponent(_type); }
 
         public T[] GetComponents<T>() { return vGameObject.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>() { return vGameObject.GetComponentInChildren<T>(); }
 
         public T[] GetComponentsInChildren<T>() { return vGameObject.GetComponentsInChildren<T>(); }
     }
@@ -227,13 +214,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine _coroutine)
-        {
-            if (_coroutine == null) { return; }
-            _coroutine.vDone = true;
-            vCoroutines.Remove(_coroutine);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine kCoroutine in vCoroutines) { kCoroutine.vDone = true; }
@@ -248,8 +228,6 @@ namespace UnityEngine
                 if (kCoroutine.vDone) { vCoroutines.Remove(kCoroutine); }
             }
         }
-
-        public static void print(object _message) { Debug.Log(_message); }
     }
 
     //-------------------------------------------------------------------
@@ -307,7 +285,4 @@ namespace UnityEngine
     //-------------------------------------------------------------------
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute { }
 }

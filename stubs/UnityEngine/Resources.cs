@@ -24,7 +24,7 @@ namespace UnityEngine
         static readonly Dictionary<string, GameObject> gPrefabs = new Dictionary<string, GameObject>();
         static readonly Dictionary<(string, Type), Object> gAssets = new Dictionary<(string, Type), Object>();
 
-        public static string root { get { return Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"); } }
+        static string root { get { return Path.Combine(AppContext.BaseDirectory, "Assets", "Resources"); } }
 
         public static T Load<T>(string _path) where T : Object { return Load(_path, typeof(T)) as T; }
 

@@ -10,9 +10,7 @@ namespace UnityEngine
         static float gTimeScale = 1f;
 
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static int frameCount { get; private set; }
 
         // deltaTime = the frame step x timeScale
         public static float timeScale
@@ -23,17 +21,14 @@ namespace UnityEngine
 
         internal static void beginFrame(float _step)
         {
-            unscaledDeltaTime = _step;
             deltaTime = _step * gTimeScale;
             time += deltaTime;
-            ++frameCount;
         }
 
         internal static void reset()
         {
             gTimeScale = 1f;
-            deltaTime = unscaledDeltaTime = time = 0f;
-            frameCount = 0;
+            deltaTime = time = 0f;
         }
     }
 
@@ -91,35 +86,25 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // touches and mouse buttons the host sets for one frame
+    // the touches the host sets for one frame
     public static class Input
     {
         static Touch[] gTouches = new Touch[0];
-        static readonly bool[] gButtonDown = new bool[3], gButtonUp = new bool[3], gButton = new bool[3];
 
         public static Touch[] touches { get { return (Touch[])gTouches.Clone(); } }
         public static int touchCount { get { return gTouches.Length; } }
-        public static Touch GetTouch(int _index) { return gTouches[_index]; }
 
-        public static Vector3 mousePosition { get; set; }
-        public static bool GetMouseButtonDown(int _button) { return gButtonDown[_button]; }
-        public static bool GetMouseButtonUp(int _button) { return gButtonUp[_button]; }
-        public static bool GetMouseButton(int _button) { return gButton[_button]; }
+        // the host gives touches only: the mouse stays up
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static bool GetMouseButtonDown(int _button) { return false; }
+        public static bool GetMouseButtonUp(int _button) { return false; }
+        public static bool GetMouseButton(int _button) { return false; }
 
         public static void SetTouches(params Touch[] _touches) { gTouches = _touches; }
-
-        public static void SetMouseButton(int _button, bool _down, bool _held, bool _up)
-        {
-            gButtonDown[_button] = _down;
-            gButton[_button] = _held;
-            gButtonUp[_button] = _up;
-        }
 
         internal static void endFrame()
         {
             gTouches = new Touch[0];
-            Array.Clear(gButtonDown);
-            Array.Clear(gButtonUp);
         }
     }
 
@@ -128,7 +113,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object _message) { Console.Error.WriteLine(_message); }
-        public static void LogWarning(object _message) { Console.Error.WriteLine("warning: " + _message); }
         public static void LogError(object _message) { Console.Error.WriteLine("error: " + _message); }
         public static void LogException(Exception _exception) { Console.Error.WriteLine("exception: " + _exception); }
     }
