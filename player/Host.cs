@@ -62,16 +62,24 @@ public class Host
         MethodInfo kMethod = kTarget.GetType().GetMethod(kArgs[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         if (kMethod == null) { return kArgs[0] + " has no " + kArgs[1] + "\n"; }
         object[] kValues = kMethod.GetParameters().Select(_parameter => tapped(kTarget, _parameter.ParameterType)).ToArray();
-        kMethod.Invoke(kTarget, BindingFlags.DoNotWrapExceptions, null, kValues, null);
+        try
+        {
+            kMethod.Invoke(kTarget, BindingFlags.DoNotWrapExceptions, null, kValues, null);
+        }
+        catch (Exception kError) when (Engine.rethrow == false)
+        {
+            Debug.LogException(kError);
+        }
         Engine.RunFrame();
         return string.Empty;
     }
 
-    // the tapped component's own object of the handler's parameter type
+    // the tapped component's own object of the handler's parameter type (on its object, else its first below it)
     static object tapped(Component _target, Type _type)
     {
         if (_type == typeof(GameObject)) { return _target.gameObject; }
-        return typeof(Component).IsAssignableFrom(_type) ? _target.GetComponent(_type) : null;
+        if (typeof(Component).IsAssignableFrom(_type) == false) { return null; }
+        return _target.GetComponent(_type) ?? _target.GetComponentsInChildren<Component>().FirstOrDefault(_type.IsInstanceOfType);
     }
 
     static Component find(string _name)

@@ -43,17 +43,20 @@ public class FrameworkTest : GameTest
     }
 
     [Fact]
-    public void DataListenersReadOnConnectAndUpdateOnWrite()
+    public void DataListenersReadOnConnectAndHearAWriteAtTheNextUpdate()
     {
         toLobby();
         E_MainUI kMain = find<E_MainUI>();
 
         save.gold = 55;
+        Assert.Equal("100", kMain.vGoldText.text);
 
+        Engine.RunFrame();
         Assert.Equal("55", kMain.vGoldText.text);
         Object.Destroy(kMain.gameObject);
         vHost.execute("wait 0.1");
         save.gold = 66;
+        Engine.RunFrame();
         Assert.Equal("55", kMain.vGoldText.text);
     }
 

@@ -23,8 +23,8 @@ public class EntityScroll : Entity
 
         if (vIsLoaded == false)
         {
-            vIsLoaded = true;
             onLoadEmptyItem();
+            vIsLoaded = true;
         }
         onReset();
     }
@@ -40,7 +40,7 @@ public class EntityScroll : Entity
     // 처리 부분.
 
     //-------------------------------------------------------------------
-    // the number of rows; the shown rows follow
+    // the number of rows; once the slots are made, the shown rows follow
     protected int p_MaxLine
     {
         get { return vMaxLine; }

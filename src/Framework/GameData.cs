@@ -1,10 +1,12 @@
-// The base of the game's data (static, save, in-game): load hooks, and listeners told of each write.
+// The base of the game's data (static, save, in-game): load hooks, and listeners told of the writes
+// at the next update (GameDataMgr's LateUpdate), once the change is whole.
 public class GameData
 {
     protected define.GameDataType vDataType;
     protected SqliteProperty vDataBase = null;
 
     private sg.Map<ulong, IIdentity> vListeners = new sg.Map<ulong, IIdentity>();
+    private bool vIsWrite = false;
 
     ////////////////////////////////////////////////////////////////////////////////////////////////////
     // 선언 부분.
@@ -42,8 +44,14 @@ public class GameData
     // 처리 부분.
 
     //-------------------------------------------------------------------
+    // a write since the last update reaches the data's listeners
     public virtual void gameDataUpDate()
     {
+        if (vIsWrite)
+        {
+            vIsWrite = false;
+            writeData();
+        }
     }
 
     //-------------------------------------------------------------------
@@ -89,7 +97,7 @@ public class GameData
     // the data changed
     public void write()
     {
-        writeData();
+        vIsWrite = true;
     }
 
     //-------------------------------------------------------------------

@@ -54,8 +54,12 @@ namespace UnityEngine
         // destroys every object and forgets all state (a fresh process)
         public static void Reset()
         {
-            foreach (GameObject kObject in gObjects.ToArray()) { destroy(kObject); }
-            flushDestroy();
+            // objects made while others are destroyed go too
+            for (int i = 0; i < 10 && gObjects.Count > 0; ++i)
+            {
+                foreach (GameObject kObject in gObjects.ToArray()) { destroy(kObject); }
+                flushDestroy();
+            }
             gAwaken.Clear();
             gStarted.Clear();
             Time.reset();

@@ -3,6 +3,8 @@
 //   line 1            the root's component types, e.g. "E_OkBox"
 //   field = T1 T2     a child object carrying T1, T2 set into that field of the root's components
 //   field[3] = T      an array of three such children
+//   a.b[3] = T        the same on a nested field (an empty object field on the way gets its child)
+//   /name = T1 T2     a child object of the root that no field holds
 //   a.b.c = value     a plain value (number, "x y [z]" vector, true/false, text) set on a nested field
 //   field = none      leaves the field empty
 //   # ...             a comment
@@ -97,6 +99,12 @@ namespace UnityEngine
                 kPath = kPath.Substring(0, kBracket);
             }
 
+            if (kPath.StartsWith("/"))
+            {
+                child(_root, kPath.Substring(1), typeof(GameObject), kValue.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(findType).ToArray());
+                return;
+            }
+
             string[] kSegments = kPath.Split('.');
             object kHolder = _root;
             for (int i = 0; i < kSegments.Length - 1; ++i) { kHolder = step(kHolder, kSegments[i]); }
@@ -141,7 +149,14 @@ namespace UnityEngine
             }
             (object kTarget, FieldInfo kField) = findField(_holder, _segment);
             if (kField == null) { throw new InvalidDataException("no field " + _segment); }
-            return kField.GetValue(kTarget);
+            object kValue = kField.GetValue(kTarget);
+            if (kValue == null && typeof(Object).IsAssignableFrom(kField.FieldType))
+            {
+                GameObject kOwner = (kTarget as Component)?.gameObject ?? (GameObject)_holder;
+                kValue = child(kOwner, kField.Name, kField.FieldType, Type.EmptyTypes);
+                kField.SetValue(kTarget, kValue);
+            }
+            return kValue;
         }
 
         static (object, FieldInfo) findField(object _holder, string _name)

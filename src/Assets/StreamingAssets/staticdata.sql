@@ -17,7 +17,7 @@ CREATE TABLE "unitCollider" ("idx" INTEGER, "center" TEXT, "size" TEXT, "name" T
 INSERT INTO "unitCollider" VALUES (1, '0:50', '1:100', 'drill', 'drill body');
 CREATE TABLE "unit" ("idx" INTEGER, "resourceIdx" INTEGER, "colliderIdx" INTEGER, "hpMax" REAL, "hpIncrese" REAL, "gold" INTEGER, "cash" INTEGER, "moveSpeed" REAL, "block15PerSpeed" REAL, "hpDecreasePerSec" REAL, "block15PerHpDecrease" REAL, "skillValue" REAL, "power" REAL, "blockPercentGold" REAL, "blockPerGold" REAL, "blockPercentFever" REAL, "name" TEXT, "desc" TEXT);
 INSERT INTO "unit" VALUES (1, 1, 1, 100, 3, 0, 0, 3, 0.2, 6, 0.3, 0, 10, 10, 1, 2, 'Digger', 'A trusty starter drill.');
-INSERT INTO "unit" VALUES (2, 2, 1, 120, 3, 500, 0, 4, 0.2, 6, 0.3, 0, 10, 10, 1, 2, 'Speedy', 'Swings from side to side faster.');
+INSERT INTO "unit" VALUES (2, 2, 1, 120, 3, 300, 0, 4, 0.2, 6, 0.3, 0, 10, 10, 1, 2, 'Speedy', 'Swings from side to side faster.');
 INSERT INTO "unit" VALUES (3, 3, 1, 120, 4, 1000, 0, 3, 0.2, 5, 0.3, 1, 20, 10, 2, 2, 'Rocky', 'A strong drill that uses 1 less air per second.');
 INSERT INTO "unit" VALUES (4, 4, 1, 150, 5, 2000, 0, 3.5, 0.2, 4, 0.3, 1, 15, 10, 2, 2, 'Bubbles', 'Gets 1 extra air from every block.');
 INSERT INTO "unit" VALUES (5, 5, 1, 150, 4, 3500, 0, 4, 0.2, 5, 0.3, 5, 15, 20, 2, 3, 'Goldie', '5% more chance of gold from blocks.');

@@ -165,6 +165,7 @@ public class E_OkBox : Entity
 
 	public void setTitle(string _Title){
 		vOkLabel.text = global.sFunction.onLabelLoadText(9);
+		vTitle.text = _Title;
 	}
 	public void setDetail(string _Detail){
 		vDetail.text = _Detail;

@@ -64,7 +64,7 @@ public partial class SaveInfomation : GameData
     {
         StaticDataInfomation vStaticDataInfomation = SingletonObject<GameDataMgr>.instance.getGameData<StaticDataInfomation>(define.GameDataType.StaticDataInfomation);
         staticData.item vStaticItem = vStaticDataInfomation.items.get(_itemIdx);
-        staticData.itemType vStaticItemTpye = vStaticDataInfomation.itemTypes.get(_itemIdx);
+        staticData.itemType vStaticItemTpye = null == vStaticItem ? null : vStaticDataInfomation.itemTypes.get(vStaticItem.itemType);
         if (null == vStaticItem)
             return null;
 
