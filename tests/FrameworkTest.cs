@@ -43,7 +43,7 @@ public class FrameworkTest : GameTest
     }
 
     [Fact]
-    public void DataListenersReadOnConnectAndHearAWriteAtTheNextUpdate()
+    public void DataListenersReadAndHearWritesAtTheNextUpdate()
     {
         toLobby();
         E_MainUI kMain = find<E_MainUI>();
@@ -61,17 +61,15 @@ public class FrameworkTest : GameTest
     }
 
     [Fact]
-    public void LayerEntersOnLateUpdateAndSceneSwitchRemovesOnlyItsOwnEntities()
+    public void LayerListsAtOnceAndSceneSwitchRemovesOnlyItsOwnEntities()
     {
         toLobby();
         LayerMgr kLayer = SingletonObject<LayerMgr>.instance;
         E_OkBox.create(string.Empty, "first");
         E_OkBox kBox = find<E_OkBox>();
-        Assert.Empty(kLayer.getEntityList(define.EntityType.okbox).vContainPtr);
-        Assert.Equal(kBox.transform.parent, kLayer.p_UICamera.transform.parent);
-
-        vHost.execute("wait 0.1");
         Assert.Single(kLayer.getEntityList(define.EntityType.okbox).vContainPtr);
+        Assert.Equal(kBox.transform.parent, kLayer.p_UICamera.transform.parent);
+        vHost.execute("wait 0.1");
 
         E_OkBox kKept = kBox;
         kKept.useLayer = false;

@@ -91,6 +91,8 @@ public class EntityScroll : Entity
         {
             return;
         }
+        // the scroll keeps its slots: they do not enter the layer by themselves
+        _item.useLayer = false;
         _item.transform.SetParent(vUIGrid.transform, false);
         _item.gameObject.SetActive(false);
         vSlots.push(_item);

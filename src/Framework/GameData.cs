@@ -1,11 +1,12 @@
-// The base of the game's data (static, save, in-game): load hooks, and listeners told of the writes
-// at the next update (GameDataMgr's LateUpdate), once the change is whole.
+// The base of the game's data (static, save, in-game): load hooks, and listeners that read the data
+// and hear of its writes at the next update (GameDataMgr's LateUpdate), once the change is whole.
 public class GameData
 {
     protected define.GameDataType vDataType;
     protected SqliteProperty vDataBase = null;
 
     private sg.Map<ulong, IIdentity> vListeners = new sg.Map<ulong, IIdentity>();
+    private sg.Vector<IIdentity> vNewListeners = new sg.Vector<IIdentity>();
     private bool vIsWrite = false;
 
     ////////////////////////////////////////////////////////////////////////////////////////////////////
@@ -27,6 +28,7 @@ public class GameData
     public virtual void destroy()
     {
         vListeners.allRemove();
+        vNewListeners.allRemove();
         if (vDataBase != null)
         {
             vDataBase.destroy();
@@ -44,9 +46,19 @@ public class GameData
     // 처리 부분.
 
     //-------------------------------------------------------------------
-    // a write since the last update reaches the data's listeners
+    // a listener connected since the last update reads the data; a write reaches every listener
     public virtual void gameDataUpDate()
     {
+        IIdentity kNew = vNewListeners.frontPop();
+        while (kNew != null)
+        {
+            IDataInfomation kInfomation = kNew as IDataInfomation;
+            if (kInfomation != null && vListeners.isExist(kNew.identity))
+            {
+                kInfomation.readFromDataInfomation(this);
+            }
+            kNew = vNewListeners.frontPop();
+        }
         if (vIsWrite)
         {
             vIsWrite = false;
@@ -75,16 +87,11 @@ public class GameData
     }
 
     //-------------------------------------------------------------------
-    // connects a listener; an IDataInfomation reads the data at once
+    // connects a listener; it reads the data at the next update
     public void push(IIdentity _source)
     {
         vListeners.push(_source.identity, _source);
-
-        IDataInfomation kInfomation = _source as IDataInfomation;
-        if (kInfomation != null)
-        {
-            kInfomation.readFromDataInfomation(this);
-        }
+        vNewListeners.push(_source);
     }
 
     //-------------------------------------------------------------------

@@ -1,8 +1,9 @@
 using UnityEngine;
 
-// Keeps the entities shown in the UI and world layers: push and remove take effect in LateUpdate
-// (enterLayer / outLayer), every frame ticks onUpdateFromLayer / onLateUpdateFromLayer, and a scene
-// change takes its entities away. Holds the UI and world cameras with their audio listeners.
+// Keeps the entities shown in the UI and world layers: a pushed entity is listed at once and enters
+// in LateUpdate (shown, then enterLayer), a removed one leaves there (outLayer); every frame ticks the entered ones
+// (onUpdateFromLayer / onLateUpdateFromLayer), and a scene change takes its entities away.
+// Holds the UI and world cameras with their audio listeners.
 public class LayerMgr : SingletonObject<LayerMgr>
 {
     private static readonly define.EntityType[] gWorldTypes = {
@@ -16,6 +17,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
     private Camera vWorldCamera = null;
 
     private sg.Vector<Entity> vEntities = new sg.Vector<Entity>();
+    private sg.Vector<Entity> vEntered = new sg.Vector<Entity>();
     private sg.Map<ulong, SceneLoader> vEntityScenes = new sg.Map<ulong, SceneLoader>();
     private sg.Vector<Entity> vChanges = new sg.Vector<Entity>();
     private sg.Vector<bool> vChangePushes = new sg.Vector<bool>();
@@ -34,8 +36,9 @@ public class LayerMgr : SingletonObject<LayerMgr>
         UICamera kUICamera = vUICamera.gameObject.AddComponent<UICamera>();
         kUICamera.eventType = UICamera.EventType.UI_2D;
 
-        // the world's origin is the bottom left of the screen
+        // both cameras look at the world's center; the world layer's own origin is the bottom left of the screen
         vWorldRoot = createRoot("world");
+        vWorldRoot.localPosition = new Vector3(-kWidth * 0.5f, -kHeight * 0.5f, 0.0f);
         vWorldCamera = createCamera(vWorldRoot, "worldcamera", new Vector3(kWidth * 0.5f, kHeight * 0.5f, 0.0f), kHeight * 0.5f);
 
         SingletonObject<SoundMgr>.instance.loadInfo(vUICamera.GetComponent<AudioListener>(), vWorldCamera.GetComponent<AudioListener>());
@@ -44,7 +47,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
     //-------------------------------------------------------------------
     public virtual void Update()
     {
-        foreach (Entity kEntity in vEntities.vValuesArray)
+        foreach (Entity kEntity in vEntered.vValuesArray)
         {
             if (kEntity != null && kEntity.gameObject.activeInHierarchy)
             {
@@ -56,7 +59,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
     //-------------------------------------------------------------------
     public virtual void LateUpdate()
     {
-        foreach (Entity kEntity in vEntities.vValuesArray)
+        foreach (Entity kEntity in vEntered.vValuesArray)
         {
             if (kEntity != null && kEntity.gameObject.activeInHierarchy)
             {
@@ -84,6 +87,10 @@ public class LayerMgr : SingletonObject<LayerMgr>
     //-------------------------------------------------------------------
     public void push(Entity _entity)
     {
+        if (vEntities.vContainPtr.Contains(_entity) == false)
+        {
+            vEntities.push(_entity);
+        }
         vChanges.push(_entity);
         vChangePushes.push(true);
     }
@@ -96,7 +103,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
     }
 
     //-------------------------------------------------------------------
-    // the shown entities of a type, in the order they came
+    // the listed entities of a type, in the order they came
     public sg.Vector<Entity> getEntityList(define.EntityType _type)
     {
         sg.Vector<Entity> kList = new sg.Vector<Entity>();
@@ -123,7 +130,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
     {
         updateLayer();
 
-        Entity[] kEntities = vEntities.vValuesArray;
+        Entity[] kEntities = vEntered.vValuesArray;
         for (int i = kEntities.Length - 1; i >= 0; --i)
         {
             Entity kEntity = kEntities[i];
@@ -162,7 +169,11 @@ public class LayerMgr : SingletonObject<LayerMgr>
             {
                 enterEntity(kEntity);
             }
-            else if (vEntities.vContainPtr.Contains(kEntity))
+            else if (vEntities.remove(kEntity) && vEntered.vContainPtr.Contains(kEntity) == false && kEntity.useLayer)
+            {
+                Object.Destroy(kEntity.gameObject);
+            }
+            else if (vEntered.vContainPtr.Contains(kEntity))
             {
                 outEntity(kEntity);
             }
@@ -170,15 +181,22 @@ public class LayerMgr : SingletonObject<LayerMgr>
     }
 
     //-------------------------------------------------------------------
+    // an entity its owner keeps (useLayer false) does not enter
     private void enterEntity(Entity _entity)
     {
-        if (_entity.useLayer == false || vEntities.vContainPtr.Contains(_entity))
+        if (_entity.useLayer == false)
+        {
+            vEntities.remove(_entity);
+            return;
+        }
+        if (vEntered.vContainPtr.Contains(_entity) || vEntities.vContainPtr.Contains(_entity) == false)
         {
             return;
         }
-        vEntities.push(_entity);
+        vEntered.push(_entity);
         vEntityScenes.push(_entity.identity, sValue.gInstallObject != null ? sValue.gInstallObject.p_SceneLoader : null);
         attach(_entity);
+        _entity.gameObject.SetActive(true);
         _entity.enterLayer();
     }
 
@@ -187,6 +205,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
     private void outEntity(Entity _entity)
     {
         vEntities.remove(_entity);
+        vEntered.remove(_entity);
         if (_entity == null)
         {
             return;

@@ -4,6 +4,8 @@
 //   field = T1 T2     a child object carrying T1, T2 set into that field of the root's components
 //   field[3] = T      an array of three such children
 //   a.b[3] = T        the same on a nested field (an empty object field on the way gets its child)
+//   a.B.c = value     B a component type: that component of a's object; a[1].c: an array element
+//   field = @a @b     the objects already in fields a and b (arrays joined)
 //   /name = T1 T2     a child object of the root that no field holds
 //   a.b.c = value     a plain value (number, "x y [z]" vector, true/false, text) set on a nested field
 //   field = none      leaves the field empty
@@ -92,7 +94,7 @@ namespace UnityEngine
             string kValue = _line.Substring(kEqual + 1).Trim();
 
             int kCount = -1;
-            int kBracket = kPath.IndexOf('[');
+            int kBracket = kPath.IndexOf('[', kPath.LastIndexOf('.') + 1);
             if (kBracket > 0)
             {
                 kCount = int.Parse(kPath.Substring(kBracket + 1, kPath.IndexOf(']') - kBracket - 1));
@@ -119,6 +121,18 @@ namespace UnityEngine
             {
                 _keepEmpty.Add(((Component)kTarget, kField.Name));
             }
+            else if (kValue.StartsWith("@"))
+            {
+                List<object> kFound = new List<object>();
+                foreach (string kRef in kValue.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+                {
+                    object kObject = kRef.Substring(1).Split('.').Aggregate((object)_root, step);
+                    if (kObject is Array kArray) { kFound.AddRange(kArray.Cast<object>()); } else { kFound.Add(kObject); }
+                }
+                Array kValues = Array.CreateInstance(kElement, kFound.Count);
+                for (int i = 0; i < kFound.Count; ++i) { kValues.SetValue(kFound[i], i); }
+                kField.SetValue(kTarget, kFieldType.IsArray ? kValues : kValues.GetValue(0));
+            }
             else if (typeof(Object).IsAssignableFrom(kElement))
             {
                 Type[] kTypes = kValue.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(findType).ToArray();
@@ -141,7 +155,14 @@ namespace UnityEngine
 
         static object step(object _holder, string _segment)
         {
-            if (_holder is GameObject kObject)
+            int kBracket = _segment.IndexOf('[');
+            if (kBracket > 0)
+            {
+                Array kArray = (Array)step(_holder, _segment.Substring(0, kBracket));
+                return kArray.GetValue(int.Parse(_segment.Substring(kBracket + 1, _segment.IndexOf(']') - kBracket - 1)));
+            }
+            GameObject kObject = _holder as GameObject ?? (_holder as Component)?.gameObject;
+            if (kObject != null)
             {
                 if (_segment == "transform") { return kObject.transform; }
                 Component kComponent = kObject.components.FirstOrDefault(_component => _component.GetType().Name == _segment);
