@@ -112,7 +112,7 @@ public class Host
         return string.Empty;
     }
 
-    // each active entity with the text of its active labels and its sprites' names
+    // each active entity with the text of its active labels, its sprites' names and its bars' values
     public string screen()
     {
         StringBuilder kOut = new StringBuilder();
@@ -136,6 +136,10 @@ public class Host
         foreach (UISprite kSprite in _node.GetComponents<UISprite>())
         {
             if (string.IsNullOrEmpty(kSprite.spriteName) == false) { _out.AppendLine("  " + _node.name + ": [" + kSprite.spriteName + "]"); }
+        }
+        foreach (UIProgressBar kBar in _node.GetComponents<UIProgressBar>())
+        {
+            _out.AppendLine("  " + _node.name + ": " + kBar.value.ToString("0.00", CultureInfo.InvariantCulture));
         }
         for (int i = 0; i < _node.childCount; ++i) { describe(_node.GetChild(i), _out, false); }
     }

@@ -9,6 +9,7 @@
 //   /name = T1 T2     a child object of the root that no field holds
 //   a.b.c = value     a plain value (number, "x y [z]" vector, true/false, text) set on a nested field
 //   field = none      leaves the field empty
+//   a.active = false  the object of field a starts inactive
 //   # ...             a comment
 // Every other serialized field (public or [SerializeField]) of a UnityEngine.Object type that is still
 // null is filled with the object's own component of that type, else a blank child object carrying that
@@ -110,6 +111,13 @@ namespace UnityEngine
             string[] kSegments = kPath.Split('.');
             object kHolder = _root;
             for (int i = 0; i < kSegments.Length - 1; ++i) { kHolder = step(kHolder, kSegments[i]); }
+
+            if (kSegments[kSegments.Length - 1] == "active")
+            {
+                GameObject kObject = kHolder as GameObject ?? ((Component)kHolder).gameObject;
+                kObject.vActiveSelf = bool.Parse(kValue);
+                return;
+            }
             (object kTarget, FieldInfo kField) = findField(kHolder, kSegments[kSegments.Length - 1]);
             if (kField == null) { throw new InvalidDataException(vName + ": no field " + kPath); }
 
