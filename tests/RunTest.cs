@@ -16,18 +16,20 @@ public class RunTest : GameTest
     // from the lobby into a run, past the tips and Ready / Go
     protected void toRun()
     {
-        toLobby();
+        if (find<E_MainUI>() == null) { toLobby(); }
         tap("E_MainUI onGoGame");
         wait(3);
         if (find<E_TipUI>() != null) { tap("E_TipUI onSkipTip"); }
         wait(3);
     }
 
-    // the unit stands over the breakable (or the unbreakable) block of its row's top pair
+    // the unit, resting on a row, stands over the breakable (or the unbreakable) block of its top pair
     protected void aim(bool _breakable)
     {
-        Block[] kBlocks = unit.targetBlock.GetComponentsInChildren<Block>().Where(_block => _block.isView).OrderByDescending(_block => _block.transform.position.y).ToArray();
-        Block kChosen = kBlocks.Take(2).First(_block => _block.isOk == _breakable);
+        for (int i = 0; i < 60 && (unit.targetBlock == null || unit.targetBlock.isHaveDestroyBlock == false || sValue.gMapSpeed > 0f); ++i) { Engine.RunFrame(); }
+        Block[] kBlocks = unit.targetBlock.GetComponentsInChildren<Block>().Where(_block => _block.isView).ToArray();
+        float kTop = kBlocks.Max(_block => _block.transform.position.y);
+        Block kChosen = kBlocks.Where(_block => _block.transform.position.y > kTop - 0.1f).First(_block => _block.isOk == _breakable);
         Vector3 kPosition = unit.transform.position;
         kPosition.x = kChosen.transform.position.x < 0f ? -1f : 1f;
         unit.transform.position = kPosition;
