@@ -10,8 +10,8 @@ namespace astar{
 		
 		public int Compare(AstarCell a,AstarCell b){
 			if(a.cost ==  b.cost ) return  0;
-			if(a.cost <  b.cost ) {return  1;}
-			if(a.cost >  b.cost ) {return  -1;}
+			if(a.cost <  b.cost ) {return  -1;}
+			if(a.cost >  b.cost ) {return  1;}
 			
 			return  0;
 		}

@@ -205,7 +205,7 @@ public class TiledMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 
 	public void onMoveMap(Vector3 _deltaMove)
 	{
-		vCamera.transform.position += _deltaMove;
+		vCamera.transform.position -= _deltaMove;
 	}
 
 	public void onMoveScrollMap(Vector3 _deltaMove)

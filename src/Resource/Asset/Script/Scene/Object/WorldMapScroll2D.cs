@@ -209,10 +209,7 @@ public class WorldMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 	
 	public void onMoveMap(Vector3 _deltaMove)
 	{
-		for (int i = 0; i < vMapCellContain.Length; i++)
-		{
-			transform.position += _deltaMove;
-		}
+		transform.position += _deltaMove;
 	}
 	
 	public void onMoveScrollMap(Vector3 _deltaMove)

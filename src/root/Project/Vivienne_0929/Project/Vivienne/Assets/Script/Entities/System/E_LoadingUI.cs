@@ -119,7 +119,7 @@ public class E_LoadingUI : Entity
 
     public override void onUpdateFromLayer()
     {
-        vLoadingStartTimer.updateTimer(@global.sValue.gWorldTime);
+        vLoadingStartTimer.updateTimer(@global.sFunction.worldTime);
     }
 
     public override void onLateUpdateFromLayer()

@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Parts nothing in the game places: TouchEvent (NDrag.cs) and the map scrollers it feeds.
+public class PartsTouchTest
+{
+    // a plain (not ITouchEvent) delegate target: logs each finger's type and position
+    class FingerLog : MonoBehaviour
+    {
+        public List<string> vLog = new List<string>();
+        void onFinger(TouchEvent.TouchInfo _info) { vLog.Add(_info.touchType + ":" + _info.currentPosition.x); }
+    }
+
+    static void set(object _target, string _field, object _value)
+    {
+        _target.GetType().GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_target, _value);
+    }
+
+    static Touch finger(int _id, float _x, TouchPhase _phase)
+    {
+        return new Touch { fingerId = _id, position = new Vector2(_x, 640f), phase = _phase };
+    }
+
+    // a camera at 0,0 (6.4 high, 3.6 wide half-view) and a map of 40 x 40 world units centred on 0,0
+    static T placeMap<T>(out Camera _camera, out TouchEvent _touch) where T : MonoBehaviour, ITouchEvent
+    {
+        Engine.Reset();
+        Engine.rethrow = true;
+        _camera = new GameObject("camera").AddComponent<Camera>();
+        GameObject kMap = new GameObject("map");
+        _touch = kMap.AddComponent<TouchEvent>();
+        T kScroll = kMap.AddComponent<T>();
+        List<SpriteRenderer> kCells = new List<SpriteRenderer>();
+        for (int i = 0; i < 4; ++i)
+        {
+            SpriteRenderer kCell = new GameObject("cell").AddComponent<SpriteRenderer>();
+            kCell.transform.SetParent(kMap.transform);
+            kCell.transform.localPosition = new Vector3(i % 2 == 0 ? -10f : 10f, i < 2 ? -10f : 10f, 0f);
+            kCell.transform.localScale = new Vector3(20f, 20f, 1f);
+            kCells.Add(kCell);
+        }
+        if (kScroll is TiledMapScroll2D) { set(kScroll, "vTiledRoot", kMap); }
+        else { set(kScroll, "vMapCellContain", kCells.ToArray()); }
+        _touch.vTouchInContain.Add(new EventDelegate(kScroll, "onTouchIn"));
+        _touch.vTouchOnContain.Add(new EventDelegate(kScroll, "onTouch"));
+        _touch.vTouchOutContain.Add(new EventDelegate(kScroll, "onTouchOut"));
+        kScroll.GetType().GetMethod("load").Invoke(kScroll, new object[] { _camera });
+        return kScroll;
+    }
+
+    [Fact]
+    public void TiledMapDragPansTheCameraUntilTheMapEdge()
+    {
+        placeMap<TiledMapScroll2D>(out Camera kCamera, out TouchEvent kTouch);
+        FingerLog kLog = kTouch.gameObject.AddComponent<FingerLog>();
+        kTouch.vTouchInContain.Add(new EventDelegate(kLog, "onFinger"));
+        kTouch.vTouchOnContain.Add(new EventDelegate(kLog, "onFinger"));
+        kTouch.vTouchOutContain.Add(new EventDelegate(kLog, "onFinger"));
+
+        Input.SetTouches(finger(0, 100f, TouchPhase.Began));
+        Engine.RunFrame();
+        for (int i = 1; i <= 8; ++i)
+        {
+            Input.SetTouches(finger(0, 100f + 20f * i, TouchPhase.Moved));
+            Engine.RunFrame();
+            if (i == 6) { Assert.Equal(-12f, kCamera.transform.position.x, 3); }
+        }
+        Input.SetTouches(finger(0, 260f, TouchPhase.Ended));
+        for (int i = 0; i < 40; ++i) { Engine.RunFrame(); }
+
+        // the map follows the finger (camera 2 units per 20 px), inertia stops at the map's left edge
+        Assert.Equal(-16.4f, kCamera.transform.position.x, 3);
+        Assert.Equal(0f, kCamera.transform.position.y, 3);
+        Assert.Equal("0:100 1:120 1:140 1:160 1:180 1:200 1:220 1:240 1:260 2:260", string.Join(" ", kLog.vLog));
+    }
+
+    [Fact]
+    public void TiledMapPinchZoomsWithinTheClamps()
+    {
+        placeMap<TiledMapScroll2D>(out Camera kCamera, out _);
+
+        Input.SetTouches(finger(0, 300f, TouchPhase.Began), finger(1, 420f, TouchPhase.Began));
+        Engine.RunFrame();
+        float kSpread = 60f;
+        for (int i = 0; i < 6; ++i, kSpread += 60f)
+        {
+            Input.SetTouches(finger(0, 300f - kSpread, TouchPhase.Moved), finger(1, 420f + kSpread, TouchPhase.Moved));
+            Engine.RunFrame();
+            if (i == 0) { Assert.Equal(5.9f, kCamera.orthographicSize, 3); }
+        }
+        Assert.Equal(5.4f, kCamera.orthographicSize, 3);
+
+        for (int i = 0; i < 6; ++i)
+        {
+            kSpread -= 60f;
+            Input.SetTouches(finger(0, 300f - kSpread, TouchPhase.Moved), finger(1, 420f + kSpread, TouchPhase.Moved));
+            Engine.RunFrame();
+        }
+        Assert.Equal(7.4f, kCamera.orthographicSize, 3);
+    }
+
+    [Fact]
+    public void WorldMapDragMovesTheMapOnce()
+    {
+        WorldMapScroll2D kMap = placeMap<WorldMapScroll2D>(out Camera kCamera, out _);
+
+        Input.SetTouches(finger(0, 360f, TouchPhase.Began));
+        Engine.RunFrame();
+        for (int i = 1; i <= 3; ++i)
+        {
+            Input.SetTouches(finger(0, 360f - 10f * i, TouchPhase.Moved));
+            Engine.RunFrame();
+        }
+
+        // 3 moves of 10 px: the map (not the camera) goes 3 units left, once for its 4 cells
+        Assert.Equal(-3f, kMap.transform.position.x, 3);
+        Assert.Equal(0f, kCamera.transform.position.x, 3);
+    }
+}
