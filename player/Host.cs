@@ -112,7 +112,7 @@ public class Host
         return string.Empty;
     }
 
-    // each active entity with the text of its active labels, its sprites' names and its bars' values
+    // each active entity (where it is, when not at the center) with the text of its active labels, its sprites' names and its bars' values
     public string screen()
     {
         StringBuilder kOut = new StringBuilder();
@@ -120,7 +120,9 @@ public class Host
         {
             Entity kEntity = kObject.GetComponent<Entity>();
             if (kEntity == null) { continue; }
-            kOut.AppendLine(kEntity.GetType().Name + " " + kObject.name);
+            Vector3 kPosition = kObject.transform.position;
+            string kWhere = (Vector2)kPosition != Vector2.zero ? string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", kPosition.x, kPosition.y) : string.Empty;
+            kOut.AppendLine(kEntity.GetType().Name + " " + kObject.name + kWhere);
             describe(kObject.transform, kOut, true);
         }
         return kOut.ToString();
