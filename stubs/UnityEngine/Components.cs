@@ -53,7 +53,6 @@ namespace UnityEngine
 
         public Vector2 GetTextureOffset(string _name) { return vOffsets.TryGetValue(_name, out Vector2 kValue) ? kValue : Vector2.zero; }
         public void SetTextureOffset(string _name, Vector2 _value) { vOffsets[_name] = _value; }
-        public float GetFloat(string _name) { return vFloats.TryGetValue(_name, out float kValue) ? kValue : 0f; }
         public void SetFloat(string _name, float _value) { vFloats[_name] = _value; }
     }
 
