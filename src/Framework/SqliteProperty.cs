@@ -18,41 +18,32 @@ public class SqliteProperty : SqliteBase
     // every row of T's table
     public void load<T>(ref List<T> _rows) where T : new()
     {
-        if (vConnection == null || isTable(typeof(T).Name) == false)
-        {
-            return;
-        }
-        using (SqliteCommand kCommand = vConnection.CreateCommand())
-        {
-            kCommand.CommandText = "SELECT * FROM \"" + typeof(T).Name + "\"";
-            using (SqliteDataReader kReader = kCommand.ExecuteReader())
-            {
-                while (kReader.Read())
-                {
-                    T kRow = new T();
-                    readRow(kReader, kRow);
-                    _rows.Add(kRow);
-                }
-            }
-        }
+        List<T> kRows = _rows;
+        readTable(typeof(T).Name, string.Empty, _reader => { T kRow = new T(); readRow(_reader, kRow); kRows.Add(kRow); });
     }
 
     //-------------------------------------------------------------------
     // fills the row from the first row of its table
     public void load<T>(T _row)
     {
-        if (vConnection == null || isTable(typeof(T).Name) == false)
+        readTable(typeof(T).Name, " LIMIT 1", _reader => readRow(_reader, _row));
+    }
+
+    //-------------------------------------------------------------------
+    private void readTable(string _table, string _limit, System.Action<SqliteDataReader> _onRow)
+    {
+        if (vConnection == null || isTable(_table) == false)
         {
             return;
         }
         using (SqliteCommand kCommand = vConnection.CreateCommand())
         {
-            kCommand.CommandText = "SELECT * FROM \"" + typeof(T).Name + "\" LIMIT 1";
+            kCommand.CommandText = "SELECT * FROM \"" + _table + "\"" + _limit;
             using (SqliteDataReader kReader = kCommand.ExecuteReader())
             {
-                if (kReader.Read())
+                while (kReader.Read())
                 {
-                    readRow(kReader, _row);
+                    _onRow(kReader);
                 }
             }
         }

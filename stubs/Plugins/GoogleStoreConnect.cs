@@ -26,9 +26,6 @@ public static class GoogleStoreConnect
                 ProductInfo kInfo = new ProductInfo();
                 kInfo.vProductId = kId;
                 kInfo.vType = "inapp";
-                kInfo.vPrice = "1.00";
-                kInfo.vPrice_Amount_Micros = "1000000";
-                kInfo.vPrice_Currency_Code = "USD";
                 kInfo.vTitle = kId;
                 kInfo.vDescription = kId;
                 kInfos.Add(kInfo);
