@@ -17,7 +17,6 @@ public class Host
         Engine.Reset();
         Engine.frameStep = gFrameStep;
         Application.persistentDataPath = System.IO.Path.GetFullPath(_saveFolder);
-        Application.isQuitRequested = false;
         new GameObject("InstallObject").AddComponent<InstallObject>();
     }
 
@@ -35,6 +34,7 @@ public class Host
             case "tap": return tap(kRest);
             case "touch": return touch(kRest);
             case "type": return type(kRest);
+            case "back": Input.SetKeyDown(KeyCode.Escape); Engine.RunFrame(); return string.Empty;
             case "screen": return screen();
             case "quit": quit(); return string.Empty;
         }

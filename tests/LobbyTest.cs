@@ -85,15 +85,41 @@ public class LobbyTest : GameTest
     [Fact]
     public void StartARunAndAskToQuitFromTheBackKey()
     {
-        tap("E_MainUI onBackPressed");
+        tap("E_MainUI onClickADCoupon");
+        vHost.execute("type DIGHERO300");
+        tap("E_CouponPopupUI onConfirmCoupon");
+        tap("E_OkBox pressedClose");
+        vHost.execute("back");
         wait();
         tap("E_GameOut pressedYes");
         Assert.True(vHost.isQuit);
+        Assert.Null(find<E_MainUI>());
 
         vHost = new Host(vSave);
         toLobby();
+        Assert.Equal(400ul, save.gold);
         tap("E_MainUI onGoGame");
         Assert.IsType<GameSceneLoader>(sValue.gInstallObject.p_SceneLoader);
+    }
+
+    [Fact]
+    public void TheBackKeyClosesTheNewestPopupFirst()
+    {
+        tap("E_MainUI onGoShop");
+        wait();
+        tap("E_UnitInfoSlot#3 onSelect");
+        tap("E_CharacterUI onPressedButton");
+        Assert.NotNull(find<E_OkBox>());
+
+        vHost.execute("back");
+        wait();
+        Assert.Null(find<E_OkBox>());
+        Assert.NotNull(find<E_CharacterUI>());
+
+        vHost.execute("back");
+        wait();
+        Assert.Null(find<E_CharacterUI>());
+        Assert.Null(find<E_GameOut>());
     }
 
     [Fact]
@@ -206,7 +232,8 @@ public class LobbyTest : GameTest
         ulong kChoice = 9;
         E_SelectBox.create("pick", "a", "b", "c", _index => kChoice = _index);
         wait();
-        Assert.Equal("pick", find<E_SelectBox>().vDetail.text);
+        E_SelectBox kBox = find<E_SelectBox>();
+        Assert.Equal(new[] { "pick", "a", "b", "c" }, new[] { kBox.vDetail.text, kBox.vFirstLabel.text, kBox.vSecondLabel.text, kBox.vThirdLabel.text });
         tap("E_SelectBox pressedSecond");
         wait();
 

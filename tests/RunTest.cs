@@ -165,13 +165,14 @@ public class RunTest : GameTest
     public void PauseStopsTheWorldResumesAndLeaves()
     {
         toRun();
-        tap("E_InGameUI onPressedPause");
+        vHost.execute("back");
         wait(0.2f);
         Assert.NotNull(find<E_PausepopUI>());
         Assert.Equal(0f, sValue.gWorldTime);
 
-        tap("E_PausepopUI onPressExit");
+        vHost.execute("back");
         wait(0.2f);
+        Assert.Null(find<E_PausepopUI>());
         Assert.Equal(1f, sValue.gWorldTime);
 
         tap("E_InGameUI onPressedPause");

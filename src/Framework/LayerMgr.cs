@@ -3,12 +3,17 @@ using UnityEngine;
 // Keeps the entities shown in the UI and world layers: a pushed entity is listed at once and enters
 // in LateUpdate (shown, then enterLayer), a removed one leaves there (outLayer); every frame ticks the entered ones
 // (onUpdateFromLayer / onLateUpdateFromLayer), and a scene change takes its entities away.
+// A dialog box enters as soon as it is pushed, so the texts its create sets after loading stand.
+// The back key is offered to the entered entities, the newest first, until one uses it.
 // Holds the UI and world cameras with their audio listeners.
 public class LayerMgr : SingletonObject<LayerMgr>
 {
     private static readonly define.EntityType[] gWorldTypes = {
         define.EntityType.stagemgr, define.EntityType.gameresourcemgr, define.EntityType.gamecollidermgr,
         define.EntityType.stage, define.EntityType.block, define.EntityType.unit, define.EntityType.effect, define.EntityType.fever,
+    };
+    private static readonly define.EntityType[] gBoxTypes = {
+        define.EntityType.okbox, define.EntityType.yes_or_no_box, define.EntityType.selectbox,
     };
 
     private Transform vUIRoot = null;
@@ -47,6 +52,10 @@ public class LayerMgr : SingletonObject<LayerMgr>
     //-------------------------------------------------------------------
     public virtual void Update()
     {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            onBackPressed();
+        }
         foreach (Entity kEntity in vEntered.vValuesArray)
         {
             if (kEntity != null && kEntity.gameObject.activeInHierarchy)
@@ -90,6 +99,11 @@ public class LayerMgr : SingletonObject<LayerMgr>
         if (vEntities.vContainPtr.Contains(_entity) == false)
         {
             vEntities.push(_entity);
+        }
+        if (System.Array.IndexOf(gBoxTypes, _entity.p_Type) >= 0)
+        {
+            enterEntity(_entity);
+            return;
         }
         vChanges.push(_entity);
         vChangePushes.push(true);
@@ -153,6 +167,19 @@ public class LayerMgr : SingletonObject<LayerMgr>
     }
 
     ////////////////////////////////////////////////////////////////////////////////////////////////////
+
+    //-------------------------------------------------------------------
+    private void onBackPressed()
+    {
+        Entity[] kEntities = vEntered.vValuesArray;
+        for (int i = kEntities.Length - 1; i >= 0; --i)
+        {
+            if (kEntities[i] != null && kEntities[i].onBackPressed())
+            {
+                return;
+            }
+        }
+    }
 
     //-------------------------------------------------------------------
     private void updateLayer()

@@ -1,5 +1,6 @@
 // Stand-in for the Unity player loop. The host calls Engine.RunFrame once per frame:
-// Start (before a component's first Update), Update, coroutines, LateUpdate, then pending destroys.
+// Start (before a component's first Update), Update, coroutines, LateUpdate, then pending destroys;
+// after Application.Quit the frame ends with the quit sequence.
 // Lifecycle methods are found by name, as Unity does.
 using System;
 using System.Collections.Generic;
@@ -41,6 +42,7 @@ namespace UnityEngine
 
             flushDestroy();
             Input.endFrame();
+            if (Application.isQuitRequested) { Quit(); }
         }
 
         // OnApplicationQuit, then every object is destroyed
@@ -65,6 +67,7 @@ namespace UnityEngine
             Time.reset();
             Input.endFrame();
             Resources.reset();
+            Application.isQuitRequested = false;
         }
 
         // the active objects of the scene, in creation order

@@ -54,7 +54,7 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        // set by Quit; the host ends the process when it sees it
+        // set by Quit: the frame ends with the quit sequence, then the host ends the process
         public static bool isQuitRequested { get; set; }
 
         public static readonly List<string> openedURLs = new List<string>();
@@ -86,10 +86,14 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    // the touches the host sets for one frame
+    // the back key only
+    public enum KeyCode { Escape }
+
+    // the touches and the key the host sets for one frame
     public static class Input
     {
         static Touch[] gTouches = new Touch[0];
+        static KeyCode? gKeyDown = null;
 
         public static Touch[] touches { get { return (Touch[])gTouches.Clone(); } }
         public static int touchCount { get { return gTouches.Length; } }
@@ -100,11 +104,15 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int _button) { return false; }
         public static bool GetMouseButton(int _button) { return false; }
 
+        public static bool GetKeyDown(KeyCode _key) { return gKeyDown == _key; }
+
         public static void SetTouches(params Touch[] _touches) { gTouches = _touches; }
+        public static void SetKeyDown(KeyCode _key) { gKeyDown = _key; }
 
         internal static void endFrame()
         {
             gTouches = new Touch[0];
+            gKeyDown = null;
         }
     }
 
