@@ -112,7 +112,7 @@ public class Host
         return string.Empty;
     }
 
-    // each active entity (where it is, when not at the center) with the text of its active labels, its sprites' names and its bars' values
+    // each active entity (where it is, when not at the center) with the text of its active labels, its sprites' names (and colours when not white) and its bars' values
     public string screen()
     {
         StringBuilder kOut = new StringBuilder();
@@ -133,16 +133,25 @@ public class Host
         if (_node.gameObject.activeInHierarchy == false || (_isRoot == false && _node.GetComponent<Entity>() != null)) { return; }
         foreach (UILabel kLabel in _node.GetComponents<UILabel>())
         {
-            if (string.IsNullOrEmpty(kLabel.text) == false) { _out.AppendLine("  " + _node.name + ": \"" + kLabel.text + "\""); }
+            if (string.IsNullOrEmpty(kLabel.text) == false) { _out.AppendLine("  " + _node.name + ": \"" + kLabel.text + "\"" + colour(kLabel)); }
         }
         foreach (UISprite kSprite in _node.GetComponents<UISprite>())
         {
-            if (string.IsNullOrEmpty(kSprite.spriteName) == false) { _out.AppendLine("  " + _node.name + ": [" + kSprite.spriteName + "]"); }
+            if (string.IsNullOrEmpty(kSprite.spriteName) == false) { _out.AppendLine("  " + _node.name + ": [" + kSprite.spriteName + "]" + colour(kSprite)); }
         }
         foreach (UIProgressBar kBar in _node.GetComponents<UIProgressBar>())
         {
             _out.AppendLine("  " + _node.name + ": " + kBar.value.ToString("0.00", CultureInfo.InvariantCulture));
         }
         for (int i = 0; i < _node.childCount; ++i) { describe(_node.GetChild(i), _out, false); }
+    }
+
+    // a widget's colour when not white (its alpha aside): grey, else its red, green and blue
+    static string colour(UIWidget _widget)
+    {
+        Color kColor = _widget.color;
+        kColor.a = 1f;
+        if (kColor == Color.white) { return string.Empty; }
+        return kColor == Color.gray ? " grey" : string.Format(CultureInfo.InvariantCulture, " {0:0.00} {1:0.00} {2:0.00}", kColor.r, kColor.g, kColor.b);
     }
 }

@@ -71,6 +71,7 @@ public class LobbyTest : GameTest
     [Fact]
     public void CouponGivesItsGoldOnceAndHides()
     {
+        Assert.Contains("vAdCoupon: [vAdCoupon]", vHost.screen());
         tap("E_MainUI onClickADCoupon");
         vHost.execute("type DIGHERO300");
         tap("E_CouponPopupUI onConfirmCoupon");
@@ -78,7 +79,7 @@ public class LobbyTest : GameTest
 
         Assert.Equal(400ul, save.gold);
         Assert.Null(find<E_CouponPopupUI>());
-        Assert.False(find<E_MainUI>().transform.Find_("vAdCoupon").activeSelf);
+        Assert.DoesNotContain("vAdCoupon", vHost.screen());
         Assert.False(save.onCheckCouponReward(true));
     }
 
@@ -136,6 +137,8 @@ public class LobbyTest : GameTest
         Assert.Equal(200ul, save.gold);
         Assert.Equal(2ul, save.selectUnitIdx);
         Assert.Equal("unit_02", find<E_MainUI>().charIcon.spriteName);
+        Assert.DoesNotContain("[unit_02] grey", vHost.screen());
+        Assert.Contains("vUnitSprite: [unit_03] grey", vHost.screen());
 
         tap("E_UnitInfoSlot#3 onSelect");
         tap("E_CharacterUI onPressedButton");
@@ -185,6 +188,7 @@ public class LobbyTest : GameTest
         tap("E_MainUI onGoOption");
         wait();
         tap("E_OptionUI onTouchSound");
+        Assert.Contains("sOff: [sOff]", vHost.screen());
         tap("E_OptionUI onPressSave");
         tap("E_YesOrNoBox pressedYes");
         save.gold = 1;

@@ -1,4 +1,4 @@
-// Stand-in for the phone plug-in bridge's device commands (DeviceConfigConnect): vibration is accepted.
+// Stand-in for the phone plug-in bridge's device commands (DeviceConfigConnect): vibration is accepted and logged.
 using System;
 using DevicePluginStream;
 
@@ -17,6 +17,7 @@ public static class DeviceConfigConnect
     {
         public static void request(long[] _pattern, bool _isRepeat, Action<ResponesStream, bool> _caller)
         {
+            UnityEngine.Debug.Log("vibrate " + string.Join(" ", _pattern));
             _caller?.Invoke(new ResponesStream(true), true);
         }
     }

@@ -28,10 +28,12 @@ namespace GoogleGameCenterConnect
     }
 
     //-------------------------------------------------------------------
+    // the board shows (and is logged) once logged in
     public static class ViewBoardCommand
     {
         public static void requestLeader(string _leaderBoardID, bool _isAll, Action<ResponesStream, bool> _caller)
         {
+            if (LoginCommand.isLogin) { UnityEngine.Debug.Log("leaderboard " + _leaderBoardID); }
             _caller?.Invoke(new ResponesStream(LoginCommand.isLogin), LoginCommand.isLogin);
         }
     }

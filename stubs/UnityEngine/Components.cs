@@ -128,7 +128,10 @@ namespace UnityEngine
 
         public void Stop() { isPlaying = false; }
 
-        public void PlayOneShot(AudioClip _clip) { }
+        public void PlayOneShot(AudioClip _clip)
+        {
+            if (enabled && _clip != null) { Debug.Log("audio: " + _clip.name); }
+        }
     }
 
     //-------------------------------------------------------------------
