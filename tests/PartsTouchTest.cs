@@ -23,8 +23,8 @@ public class PartsTouchTest
         return new Touch { fingerId = _id, position = new Vector2(_x, 640f), phase = _phase };
     }
 
-    // a camera at 0,0 (6.4 high, 3.6 wide half-view) and a map of 40 x 40 world units centred on 0,0
-    static T placeMap<T>(out Camera _camera, out TouchEvent _touch) where T : MonoBehaviour, ITouchEvent
+    // a camera at 0,0 (6.4 high, 3.6 wide half-view) and a map of 2 x 2 cells from _corner under its root
+    static T placeMap<T>(Vector2 _corner, Vector2 _cell, out Camera _camera, out TouchEvent _touch) where T : MonoBehaviour, ITouchEvent
     {
         Engine.Reset();
         Engine.rethrow = true;
@@ -37,12 +37,13 @@ public class PartsTouchTest
         {
             SpriteRenderer kCell = new GameObject("cell").AddComponent<SpriteRenderer>();
             kCell.transform.SetParent(kMap.transform);
-            kCell.transform.localPosition = new Vector3(i % 2 == 0 ? -10f : 10f, i < 2 ? -10f : 10f, 0f);
-            kCell.transform.localScale = new Vector3(20f, 20f, 1f);
+            kCell.transform.localPosition = new Vector3(_corner.x + (i % 2 + 0.5f) * _cell.x, _corner.y + (i / 2 + 0.5f) * _cell.y, 0f);
+            kCell.transform.localScale = new Vector3(_cell.x, _cell.y, 1f);
             kCells.Add(kCell);
         }
         if (kScroll is TiledMapScroll2D) { set(kScroll, "vTiledRoot", kMap); }
         else { set(kScroll, "vMapCellContain", kCells.ToArray()); }
+        Engine.RunFrame();  // Start calls the delegates it already has with no finger: wire them after it
         _touch.vTouchInContain.Add(new EventDelegate(kScroll, "onTouchIn"));
         _touch.vTouchOnContain.Add(new EventDelegate(kScroll, "onTouch"));
         _touch.vTouchOutContain.Add(new EventDelegate(kScroll, "onTouchOut"));
@@ -53,7 +54,7 @@ public class PartsTouchTest
     [Fact]
     public void TiledMapDragPansTheCameraUntilTheMapEdge()
     {
-        placeMap<TiledMapScroll2D>(out Camera kCamera, out TouchEvent kTouch);
+        placeMap<TiledMapScroll2D>(new Vector2(-20f, -20f), new Vector2(20f, 20f), out Camera kCamera, out TouchEvent kTouch);
         FingerLog kLog = kTouch.gameObject.AddComponent<FingerLog>();
         kTouch.vTouchInContain.Add(new EventDelegate(kLog, "onFinger"));
         kTouch.vTouchOnContain.Add(new EventDelegate(kLog, "onFinger"));
@@ -79,7 +80,7 @@ public class PartsTouchTest
     [Fact]
     public void TiledMapPinchZoomsWithinTheClamps()
     {
-        placeMap<TiledMapScroll2D>(out Camera kCamera, out _);
+        placeMap<TiledMapScroll2D>(new Vector2(-20f, -20f), new Vector2(20f, 20f), out Camera kCamera, out _);
 
         Input.SetTouches(finger(0, 300f, TouchPhase.Began), finger(1, 420f, TouchPhase.Began));
         Engine.RunFrame();
@@ -104,18 +105,20 @@ public class PartsTouchTest
     [Fact]
     public void WorldMapDragMovesTheMapOnce()
     {
-        WorldMapScroll2D kMap = placeMap<WorldMapScroll2D>(out Camera kCamera, out _);
+        // the map's cells span 0..12 x 0..16 under its root: load centres the map, not the root, in the view
+        WorldMapScroll2D kMap = placeMap<WorldMapScroll2D>(Vector2.zero, new Vector2(6f, 8f), out Camera kCamera, out _);
+        Assert.Equal(new Vector3(-6f, -8f, 0f), kMap.transform.position);
 
         Input.SetTouches(finger(0, 360f, TouchPhase.Began));
         Engine.RunFrame();
-        for (int i = 1; i <= 3; ++i)
+        for (int i = 1; i <= 2; ++i)
         {
             Input.SetTouches(finger(0, 360f - 10f * i, TouchPhase.Moved));
             Engine.RunFrame();
         }
 
-        // 3 moves of 10 px: the map (not the camera) goes 3 units left, once for its 4 cells
-        Assert.Equal(-3f, kMap.transform.position.x, 3);
+        // 2 moves of 10 px: the map (not the camera) goes 2 units left, once for its 4 cells
+        Assert.Equal(-8f, kMap.transform.position.x, 3);
         Assert.Equal(0f, kCamera.transform.position.x, 3);
     }
 }

@@ -143,14 +143,17 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
         for (int i = 0; i < vTouchInContain.Count; i++) {
             EventDelegate a_eventDelegate = vTouchInContain[i];
             a_eventDelegate.parameters[0].obj = null;
+            a_eventDelegate.Execute();
         }
         for (int i = 0; i < vTouchOnContain.Count; i++) {
             EventDelegate a_eventDelegate = vTouchOnContain[i];
             a_eventDelegate.parameters[0].obj = null;
+            a_eventDelegate.Execute();
         }
         for (int i = 0; i < vTouchOutContain.Count; i++) {
             EventDelegate a_eventDelegate = vTouchOutContain[i];
             a_eventDelegate.parameters[0].obj = null;
+            a_eventDelegate.Execute();
         }
     }
 	public void Update () 

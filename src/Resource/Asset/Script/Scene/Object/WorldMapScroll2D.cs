@@ -317,7 +317,7 @@ public class WorldMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 	{
 		vMapConner = getMapWorldConner();
 		vScreenConner = NGUITools.getWorldCorners(vCamera);
-		Vector3 lCenterPoint = (vScreenConner[(int)EGizmoConner.min] + vScreenConner[(int)EGizmoConner.max]) * 0.5f + ((vMapConner[(int)EGizmoConner.min] + vMapConner[(int)EGizmoConner.max]) * 0.5f - transform.position);
+		Vector3 lCenterPoint = (vScreenConner[(int)EGizmoConner.min] + vScreenConner[(int)EGizmoConner.max]) * 0.5f - ((vMapConner[(int)EGizmoConner.min] + vMapConner[(int)EGizmoConner.max]) * 0.5f - transform.position);
 		lCenterPoint.z = 0.0f;
 		transform.position = lCenterPoint;
 	}
