@@ -1,7 +1,7 @@
 using Xunit;
 
 // The rules the run rests on: the 15-block step, upgrades, banking, the elevator's price, fever's lock.
-public class RunRulesTest : RunTest
+public class RunRulesTest : RunTestBase
 {
     [Fact]
     public void EveryFifteenBlocksTheUnitSpeedsUpAndDrainsFaster()

@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17-23 and the run's part of 24: the game scene from the lobby's start button.
-public class RunTest : GameTest
+// Getting into a run and playing it, for the run's tests.
+public abstract class RunTestBase : GameTest
 {
     protected E_Unit unit { get { return find<E_Unit>(); } }
 
@@ -43,7 +43,11 @@ public class RunTest : GameTest
     {
         get { return ((behavior.BehaviorRoot)typeof(E_Unit).GetField("vBehavior", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(unit)).currentAnimationName; }
     }
+}
 
+// Jobs 17-23 and the run's part of 24: the game scene from the lobby's start button.
+public class RunTest : RunTestBase
+{
     [Fact]
     public void StartShowsTheHudTipsThenReadyAndGo()
     {
