@@ -11,9 +11,6 @@ public class ADMobConnect
         void onAdFailedToLoad(ADMobConnect.Advertising _object, AdFailedToLoadEventArgs _event);
         void onAdOpening(ADMobConnect.Advertising _object, EventArgs _event);
         void onAdClosed(ADMobConnect.Advertising _object, EventArgs _event);
-        void onAdLeavingApplication(ADMobConnect.Advertising _object, EventArgs _event);
-        void onAdStarted(ADMobConnect.Advertising _object, EventArgs _event);
-        void onAdRewarded(ADMobConnect.Advertising _object, Reward _event);
     }
 
     private static Dictionary<string, Advertising> gAdvertisings = new Dictionary<string, Advertising>();

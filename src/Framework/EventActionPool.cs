@@ -19,15 +19,7 @@ public class EventActionPool
         EventAction kEvent;
         while (kCount-- > 0 && vEvents.TryDequeue(out kEvent))
         {
-            if (kEvent.p_Threading == define.Threading.background)
-            {
-                EventAction kBackground = kEvent;
-                System.Threading.ThreadPool.QueueUserWorkItem(_state => kBackground.update());
-            }
-            else
-            {
-                kEvent.update();
-            }
+            kEvent.update();
         }
     }
 

@@ -13,8 +13,4 @@ public interface IUnityBehaviour
 // The application messages a system object answers.
 public interface IUnitySystem
 {
-    void OnApplicationFocus(bool _FocusStatus);
-    void OnApplicationPause(bool _PauseStatus);
-    void OnApplicationQuit();
-    void onGarbegeCollection();
 }

@@ -5,11 +5,7 @@ public class ProtocolPool : SingletonObject<ProtocolPool>
     {
         ulong getIdentity();
         void connect();
-        void bind(IProtocol _me, IProtocol _target);
         void unbind();
-        void unbind(IProtocol _me, IProtocol _target);
-        void updateTarget(IProtocol _me, IProtocol _target);
-        void disconnect(IProtocol _me, IProtocol _target);
         void disconnect();
     }
 

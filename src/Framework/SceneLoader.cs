@@ -3,15 +3,12 @@ using System.Collections;
 // Loads one scene: loadSceneStart, then loadAssets to its end, then loadResouce, then loadSceneFinish.
 public class SceneLoader
 {
-    protected define.SceneType vSceneType;
-
     ////////////////////////////////////////////////////////////////////////////////////////////////////
     // 선언 부분.
 
     //-------------------------------------------------------------------
     public SceneLoader(define.SceneType _type)
     {
-        vSceneType = _type;
     }
 
     //-------------------------------------------------------------------

@@ -5,7 +5,6 @@ public class SqliteBase
 {
     public class Error
     {
-        public string vMessage = string.Empty;
     }
 
     protected SqliteConnection vConnection = null;
@@ -21,10 +20,10 @@ public class SqliteBase
             vConnection.Open();
             return null;
         }
-        catch (SqliteException kError)
+        catch (SqliteException)
         {
             vConnection = null;
-            return new Error { vMessage = kError.Message };
+            return new Error();
         }
     }
 

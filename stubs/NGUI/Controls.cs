@@ -34,13 +34,9 @@ public class UIProgressBar : MonoBehaviour
 //-------------------------------------------------------------------
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
 
-    // active children in a row (Horizontal) or a column (Vertical), in child order
+    // active children in a row, in child order
     public void Reposition()
     {
         int kIndex = 0;
@@ -49,7 +45,7 @@ public class UIGrid : MonoBehaviour
             Transform kChild = transform.GetChild(i);
             if (kChild.gameObject.activeSelf == false) { continue; }
             float kZ = kChild.localPosition.z;
-            kChild.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(kIndex * cellWidth, 0f, kZ) : new Vector3(0f, -kIndex * cellHeight, kZ);
+            kChild.localPosition = new Vector3(kIndex * cellWidth, 0f, kZ);
             ++kIndex;
         }
     }

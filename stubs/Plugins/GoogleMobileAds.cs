@@ -7,7 +7,7 @@ namespace GoogleMobileAds.Api
     {
     }
 
-    public class Reward : EventArgs
+    public class Reward
     {
         public string Type = string.Empty;
         public double Amount = 0;

@@ -7,19 +7,13 @@ namespace Spine
 {
     public class SkeletonData
     {
-        public string name;
-
-        public SkeletonData(string _name) { name = _name; }
     }
 
     public class Skeleton
     {
-        public SkeletonData Data { get; private set; }
-        public string Skin { get; private set; }
+        public Skeleton(SkeletonData _data) { }
 
-        public Skeleton(SkeletonData _data) { Data = _data; }
-
-        public void SetSkin(string _skin) { Skin = _skin; }
+        public void SetSkin(string _skin) { }
     }
 
     public class TrackEntry
@@ -38,14 +32,9 @@ namespace Spine
     {
         TrackEntry vCurrent;
 
-        public SkeletonData Data { get; private set; }
-        public float TimeScale = 1f;
-
         public event TrackEntryDelegate Start, End, Complete;
 
-        public AnimationState(SkeletonData _data) { Data = _data; }
-
-        public TrackEntry Current { get { return vCurrent; } }
+        public AnimationState(SkeletonData _data) { }
 
         public TrackEntry SetAnimation(int _track, string _animation, bool _loop)
         {
@@ -59,7 +48,7 @@ namespace Spine
         {
             TrackEntry kEntry = vCurrent;
             if (kEntry == null || (kEntry.Loop == false && kEntry.CompleteCount > 0)) { return; }
-            kEntry.TrackTime += _delta * TimeScale;
+            kEntry.TrackTime += _delta;
             while (kEntry == vCurrent && kEntry.TrackTime >= TrackEntry.Duration * (kEntry.CompleteCount + 1))
             {
                 ++kEntry.CompleteCount;
@@ -76,7 +65,7 @@ namespace Spine.Unity
     {
         SkeletonData vData;
 
-        public SkeletonData GetSkeletonData(bool _quiet) { return vData ??= new SkeletonData(name); }
+        public SkeletonData GetSkeletonData(bool _quiet) { return vData ??= new SkeletonData(); }
     }
 
     public class SkeletonAnimation : MonoBehaviour

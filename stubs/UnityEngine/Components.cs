@@ -10,11 +10,9 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = Screen.height / 200f;
-        public bool orthographic = true;
         public int cullingMask = -1;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        public float depth = 0f;
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -65,7 +63,6 @@ namespace UnityEngine
         public Material material
         {
             get { return vMaterial ??= new Material { name = name }; }
-            set { vMaterial = value; }
         }
 
         public abstract Bounds bounds { get; }
@@ -97,15 +94,14 @@ namespace UnityEngine
     {
         public RuntimeAnimatorController runtimeAnimatorController;
 
-        // the state last played, by name or hash
+        // the state last played by name
         public string playingState { get; private set; }
-        public int playingHash { get; private set; }
 
         public static int StringToHash(string _name) { return _name.GetHashCode(); }
 
-        public void Play(string _stateName) { playingState = _stateName; playingHash = StringToHash(_stateName); }
+        public void Play(string _stateName) { playingState = _stateName; }
 
-        public void Play(int _stateNameHash) { playingState = null; playingHash = _stateNameHash; }
+        public void Play(int _stateNameHash) { playingState = null; }
     }
 
     //-------------------------------------------------------------------

@@ -6,8 +6,6 @@ namespace BasicSpine
     // One loaded Spine character: its data asset, skeleton data, a skeleton and an animation state.
     public class SpineSkeleton
     {
-        private string vCategory = string.Empty;
-        private string vCode = string.Empty;
         private SkeletonDataAsset vSkeletonDataAsset = null;
         private SkeletonData vSkeletonData = null;
         private Skeleton vSkeleton = null;
@@ -16,8 +14,6 @@ namespace BasicSpine
         //-------------------------------------------------------------------
         public void onLoadSpineSkeleton(string _category, string _code, SkeletonDataAsset _asset)
         {
-            vCategory = _category;
-            vCode = _code;
             vSkeletonDataAsset = _asset;
             vSkeletonData = _asset != null ? _asset.GetSkeletonData(false) : null;
             vSkeleton = vSkeletonData != null ? new Skeleton(vSkeletonData) : null;

@@ -7,7 +7,6 @@ namespace behavior
     {
         protected Behavior vBehavior = null;
 
-        private sg.Vector<string> vLockCategories = new sg.Vector<string>();
         private sg.Vector<string> vLockAniamtions = new sg.Vector<string>();
 
         //-------------------------------------------------------------------
@@ -33,7 +32,6 @@ namespace behavior
         // released by its behavior
         public virtual void onFinish()
         {
-            vLockCategories.allRemove();
             vLockAniamtions.allRemove();
         }
 
@@ -68,9 +66,10 @@ namespace behavior
         }
 
         //-------------------------------------------------------------------
+        // no action of this game locks a category
         public bool isExistLockCategory(string _category)
         {
-            return vLockCategories.vContainPtr.Contains(_category);
+            return false;
         }
 
         //-------------------------------------------------------------------

@@ -12,7 +12,6 @@ namespace behavior
     // An entity whose look follows its behavior's animation state.
     public interface IAnimation
     {
-        void onChangeSkin(string _skin, string _animation);
     }
 
     // What a behavior command can ask of an action.

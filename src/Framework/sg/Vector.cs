@@ -25,7 +25,6 @@ namespace sg
         public T this[int _index]
         {
             get { return get(_index); }
-            set { vContainPtr[_index] = value; }
         }
 
         //-------------------------------------------------------------------
