@@ -148,6 +148,29 @@ public class RunTest : RunTestBase
     }
 
     [Fact]
+    public void TheSwordFeverHidesTheUnitUntilItsMeterIsEmpty()
+    {
+        toRun();
+        tap("E_Unit onStartFeverReady");
+        Extends.ItemFever kSword = new Extends.ItemFever();
+        kSword.load(3);
+        unit.itemFever = kSword;
+        run.onFeverTime(kSword);
+        wait(2.5f);
+
+        Assert.NotNull(find<E_Fever>());
+        Assert.Null(find<E_Unit>());
+        for (int i = 0; i < 30 && find<E_Fever>() != null; ++i) { wait(0.5f); }
+        Assert.Null(find<E_Fever>());
+        Assert.Equal(1f, unit.workTime);
+        Assert.True(run.fever <= 0f);
+
+        ulong kBlocks = run.blockCount;
+        for (int i = 0; i < 4 && run.blockCount == kBlocks; ++i) { aim(true); touchRight(); }
+        Assert.Equal(kBlocks + 1, run.blockCount);
+    }
+
+    [Fact]
     public void ElevatorSkipsBlocksForGold()
     {
         toLobby();
@@ -179,11 +202,16 @@ public class RunTest : RunTestBase
         Assert.Null(find<E_PausepopUI>());
         Assert.Equal(1f, sValue.gWorldTime);
 
+        tap("E_Unit onStartFeverReady");
+        wait(2.5f);
         tap("E_InGameUI onPressedPause");
         tap("E_PausepopUI onGoNextScene");
         wait(3);
         Assert.NotNull(find<E_MainUI>());
         Assert.Null(find<E_Unit>());
+        Assert.Null(find<E_Effect>());
+        Assert.Null(find<E_Block>());
+        Assert.Null(find<E_BlockHP>());
     }
 
     [Fact]
@@ -211,6 +239,27 @@ public class RunTest : RunTestBase
         wait(3);
         Assert.Equal(160ul, save.gold);
         Assert.Contains("vGoldText: \"160\"", vHost.screen());
+    }
+
+    [Fact]
+    public void AgainFromTheResultStartsANewRunEachTime()
+    {
+        toRun();
+        for (int i = 0; i < 2; ++i)
+        {
+            run.gold = 10;
+            run.hp = -1f;
+            wait(2);
+            tap("E_YesOrNoBox pressedNo");
+            wait(4);
+            tap("E_ResultUI onGoGameScene");
+            wait(1.5f);
+
+            Assert.Contains("vReady: [ready]", vHost.screen());
+            Assert.NotNull(find<E_Unit>());
+            Assert.Equal(0ul, run.blockCount);
+        }
+        Assert.Equal(120ul, save.gold);
     }
 
     [Fact]

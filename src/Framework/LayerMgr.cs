@@ -1,8 +1,9 @@
 using UnityEngine;
 
 // Keeps the entities shown in the UI and world layers: a pushed entity is listed at once and enters
-// in LateUpdate (shown, then enterLayer), a removed one leaves there (outLayer); every frame ticks the entered ones
-// (onUpdateFromLayer / onLateUpdateFromLayer), and a scene change takes its entities away.
+// in LateUpdate (shown, then enterLayer), a removed one leaves there (outLayer); every frame ticks the entered ones,
+// hidden or not (onUpdateFromLayer / onLateUpdateFromLayer), and a scene change takes its entities away: an entity
+// belongs to the scene it was first pushed in, so what a pool keeps stays its scene's.
 // A dialog box enters as soon as it is pushed, so the texts its create sets after loading stand.
 // The back key is offered to the entered entities, the newest first, until one uses it.
 // Holds the UI and world cameras with their audio listeners.
@@ -58,7 +59,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
         }
         foreach (Entity kEntity in vEntered.vValuesArray)
         {
-            if (kEntity != null && kEntity.gameObject.activeInHierarchy)
+            if (kEntity != null)
             {
                 kEntity.onUpdateFromLayer();
             }
@@ -70,7 +71,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
     {
         foreach (Entity kEntity in vEntered.vValuesArray)
         {
-            if (kEntity != null && kEntity.gameObject.activeInHierarchy)
+            if (kEntity != null)
             {
                 kEntity.onLateUpdateFromLayer();
             }
@@ -99,6 +100,10 @@ public class LayerMgr : SingletonObject<LayerMgr>
         if (vEntities.vContainPtr.Contains(_entity) == false)
         {
             vEntities.push(_entity);
+        }
+        if (vEntityScenes.isExist(_entity.identity) == false)
+        {
+            vEntityScenes.push(_entity.identity, sValue.gInstallObject != null ? sValue.gInstallObject.p_SceneLoader : null);
         }
         if (System.Array.IndexOf(gBoxTypes, _entity.p_Type) >= 0)
         {
@@ -198,6 +203,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
             }
             else if (vEntities.remove(kEntity) && vEntered.vContainPtr.Contains(kEntity) == false && kEntity.useLayer)
             {
+                vEntityScenes.remove(kEntity.identity);
                 Object.Destroy(kEntity.gameObject);
             }
             else if (vEntered.vContainPtr.Contains(kEntity))
@@ -221,7 +227,6 @@ public class LayerMgr : SingletonObject<LayerMgr>
             return;
         }
         vEntered.push(_entity);
-        vEntityScenes.push(_entity.identity, sValue.gInstallObject != null ? sValue.gInstallObject.p_SceneLoader : null);
         attach(_entity);
         _entity.gameObject.SetActive(true);
         _entity.enterLayer();
@@ -237,10 +242,10 @@ public class LayerMgr : SingletonObject<LayerMgr>
         {
             return;
         }
-        vEntityScenes.remove(_entity.identity);
         _entity.outLayer();
         if (_entity.useLayer)
         {
+            vEntityScenes.remove(_entity.identity);
             Object.Destroy(_entity.gameObject);
         }
     }

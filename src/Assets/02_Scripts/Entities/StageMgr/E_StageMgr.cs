@@ -69,7 +69,7 @@ public class E_StageMgr : Entity , IDataInfomation
 	public override void destroy()
 	{
 		base.destroy();
-        gStageMgr = null;
+        if (gStageMgr == this) gStageMgr = null;
 
     }
 

@@ -159,7 +159,7 @@ public class E_GameColliderMgr : Entity
 	{
 		base.OnDestroy();
 
-		gGameColliderMgr = null;
+		if (gGameColliderMgr == this) gGameColliderMgr = null;
 	}
 
 	public override void init()

@@ -31,7 +31,7 @@ public class E_GameResourceMgr : Entity
 	{
 		base.OnDestroy();
 
-		gGameResourceMgr = null;
+		if (gGameResourceMgr == this) gGameResourceMgr = null;
 	}
 
 	public override void init()
