@@ -13,6 +13,16 @@ public abstract class RunTestBase : GameTest
 
     protected void wait(float _seconds) { vHost.execute("wait " + _seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
+    // a lucky block's fever, made the given fever
+    protected void startFever(ulong _feverIdx)
+    {
+        tap("E_Unit onStartFeverReady");
+        Extends.ItemFever kFever = new Extends.ItemFever();
+        kFever.load(_feverIdx);
+        unit.itemFever = kFever;
+        run.onFeverTime(kFever);
+    }
+
     // from the lobby into a run, past the tips and Ready / Go
     protected void toRun()
     {
@@ -115,11 +125,7 @@ public class RunTest : RunTestBase
     {
         toRun();
         StaticDataInfomation kStatic = data<StaticDataInfomation>(define.GameDataType.StaticDataInfomation);
-        tap("E_Unit onStartFeverReady");
-        Extends.ItemFever kDefault = new Extends.ItemFever();
-        kDefault.load(1);
-        unit.itemFever = kDefault;
-        run.onFeverTime(kDefault);
+        startFever(1);
         wait(3);
 
         Assert.Equal("fever", animation);
@@ -133,11 +139,7 @@ public class RunTest : RunTestBase
     public void AFeverWithItsOwnCharacterRunsItsActionsAndEnds()
     {
         toRun();
-        tap("E_Unit onStartFeverReady");
-        Extends.ItemFever kUfo = new Extends.ItemFever();
-        kUfo.load(2);
-        unit.itemFever = kUfo;
-        run.onFeverTime(kUfo);
+        startFever(2);
         wait(2);
 
         Assert.NotNull(find<E_Fever>());
@@ -151,11 +153,7 @@ public class RunTest : RunTestBase
     public void TheSwordFeverHidesTheUnitUntilItsMeterIsEmpty()
     {
         toRun();
-        tap("E_Unit onStartFeverReady");
-        Extends.ItemFever kSword = new Extends.ItemFever();
-        kSword.load(3);
-        unit.itemFever = kSword;
-        run.onFeverTime(kSword);
+        startFever(3);
         wait(2.5f);
 
         Assert.NotNull(find<E_Fever>());
