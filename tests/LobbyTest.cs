@@ -139,6 +139,7 @@ public class LobbyTest : GameTest
         Assert.Equal("unit_02", find<E_MainUI>().charIcon.spriteName);
         Assert.DoesNotContain("[unit_02] grey", vHost.screen());
         Assert.Contains("vUnitSprite: [unit_03] grey", vHost.screen());
+        Assert.True(save.isAchievementSuccess(data<StaticDataInfomation>(define.GameDataType.StaticDataInfomation).achievementses.get((ulong)staticDefine.achievement.PAYMENTSHOP)));
 
         tap("E_UnitInfoSlot#3 onSelect");
         tap("E_CharacterUI onPressedButton");
@@ -180,6 +181,32 @@ public class LobbyTest : GameTest
         Assert.Equal(2ul, save.getItem(1).level);
         Assert.Equal(1ul, save.selectItemIdx);
         Assert.Equal(4, System.Linq.Enumerable.Count(Engine.liveObjects, _object => _object.GetComponent<E_ItemInfoSlot>() != null));
+
+        // past the last level no upgrade is offered
+        save.gold = 1000;
+        for (int i = 0; i < 3; ++i) { wait(); tap("E_ShopUI onPressedButton"); tap("E_YesOrNoBox pressedYes"); }
+        wait();
+        tap("E_ShopUI onPressedButton");
+        Assert.Equal(5ul, save.getItem(1).level);
+        Assert.Equal(sFunction.onLabelLoadText(8), find<E_OkBox>().vDetail.text);
+
+        // both scrolls hand their item to the shop's panel
+        sg.Map<ulong, Integration.Item> kItems = data<StaticDataInfomation>(define.GameDataType.StaticDataInfomation).itemIntegrations;
+        find<E_ShopScroll>().SetItem(kItems.get(2), null);
+        Assert.Equal(kItems.get(2).name, find<E_ShopUI>().vFeverText.text);
+        find<E_ItemScroll>().SetItem(kItems.get(4), SaveInfomation.createItem(4));
+        Assert.Equal(kItems.get(4).name, find<E_ShopUI>().vFeverText.text);
+
+        // a purchase short of gold leaves no owned item selected; the owned one still shows its icon
+        tap("E_ShopInfoSlot#2 onSelect");
+        tap("E_ShopUI onPressedButton");
+        tap("E_YesOrNoBox pressedYes");
+        tap("E_ShopUI onPressExit");
+        wait();
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "shopui", "shopui");
+        wait();
+        Assert.Null(save.selectItem);
+        Assert.Contains("vIcon: [" + kItems.get(1).vItemType.icon + "]", vHost.screen());
     }
 
     [Fact]

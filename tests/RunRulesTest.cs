@@ -40,6 +40,17 @@ public class RunRulesTest : RunTestBase
     }
 
     [Fact]
+    public void AStagesSpritesAreKeptUnderItsStageType()
+    {
+        toLobby();
+        data<StaticDataInfomation>(define.GameDataType.StaticDataInfomation).stages.get(2).stageType = 3;
+        tap("E_MainUI onGoGame");
+        wait(3);
+
+        Assert.NotNull(E_GameResourceMgr.gGameResourceMgr.getSprite("stage_03", "bg_loof"));
+    }
+
+    [Fact]
     public void BankingKeepsTheRunsGoldLessTheElevatorsAndTheBestScore()
     {
         toRun();

@@ -90,7 +90,7 @@ INSERT INTO "achievements" VALUES (7, 1000, 0, 0, 0, 'achievement_07', 'Treasure
 INSERT INTO "achievements" VALUES (8, 1, 0, 0, 0, 'achievement_08', 'Supporter', 'Make a purchase in the gold shop.');
 INSERT INTO "achievements" VALUES (9, 1000, 0, 0, 0, 'achievement_09', 'Big Spender', 'Spend 1000 gold.');
 INSERT INTO "achievements" VALUES (10, 3, 0, 0, 0, 'achievement_10', 'Collector', 'Own 3 characters.');
-INSERT INTO "achievements" VALUES (11, 10, 0, 0, 0, 'achievement_11', 'Master Mechanic', 'Strengthen characters 10 times.');
+INSERT INTO "achievements" VALUES (11, 1, 0, 0, 0, 'achievement_11', 'New Recruit', 'Buy a character with gold.');
 CREATE TABLE "fever" ("idx" INTEGER, "itemType" INTEGER, "resourceIdx" INTEGER, "name" TEXT, "desc" TEXT);
 INSERT INTO "fever" VALUES (1, 0, 1, 'Drill Fever', 'The drill''s own fever: smash straight down.');
 INSERT INTO "fever" VALUES (2, 1, 2, 'UFO Fever', 'A UFO beams away the blocks below you.');

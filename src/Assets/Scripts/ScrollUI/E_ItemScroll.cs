@@ -94,6 +94,7 @@ public class E_ItemScroll : EntityScroll
 
     private void onStart()
     {
+        SetShopUI();
     }
 
     public void SetItem(Integration.Item _item, SaveInfomation.Item _vSaveItem)

@@ -324,6 +324,7 @@ public class E_OptionUI : Entity
 
             tGameData.vibator = false;
         }
+        tGameData.onSave();
     }
 
     public void ispressedFaceBook()

@@ -99,7 +99,7 @@ namespace GameCenter
 			{
 				return;
 			}
-			GameDataSaveCommand.request(true, _titleName, _saveName, _saveDesc, _saveData, string.Empty, _caller);
+			GameDataSaveCommand.request(_isViewUI, _titleName, _saveName, _saveDesc, _saveData, _coverImageData, _caller);
 		}
 		
 		public static void requestLoad(bool _isViewUI, string _titleName, string _saveName, Action<string> _caller)
@@ -113,7 +113,7 @@ namespace GameCenter
 				return;
 			}
 			vFnLoadData = _caller;
-			GameDataLoadCommand.request(true, _titleName, _saveName, reciveGameDataLoad);
+			GameDataLoadCommand.request(_isViewUI, _titleName, _saveName, reciveGameDataLoad);
 		}
 
 		public static void reciveGameDataLoad(ResponesStream _stream, GameDataResponeInfo _responeInfo)

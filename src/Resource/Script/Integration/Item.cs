@@ -107,7 +107,7 @@ namespace Integration
 				{
 					return vFeverLevel.stone2;
 				}
-				return vItem.stone1;
+				return vItem.stone2;
 			}
 		}
 		public ulong stone3
@@ -117,7 +117,7 @@ namespace Integration
 				{
 					return vFeverLevel.stone3;
 				}
-				return vItem.stone1;
+				return vItem.stone3;
 			}
 		}
 		public ulong stone4
@@ -127,7 +127,7 @@ namespace Integration
 				{
 					return vFeverLevel.stone4;
 				}
-				return vItem.stone1;
+				return vItem.stone4;
 			}
 		}
 		public bool isNextLevel

@@ -241,24 +241,24 @@ public class E_StageMgr : Entity , IDataInfomation
         for (int i = 0; i < vStages.count; ++i)
         {
             stage Item = vStages.get(i);
-            if (Item.idx == 0)
+            if (Item.stageType == 0)
                 continue;
 
-            if (Item.idx == 1)
+            if (Item.stageType == 1)
             {
-                pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "bg_once");
-                pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "side_once");
-                pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "block_n2");
+                pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "bg_once");
+                pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "side_once");
+                pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "block_n2");
             }
 
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "bg_cross");
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "bg_loof");
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "side_cross");
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "side_loof");
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "block_l1");
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "block_l2");
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "block_n1");
-            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.idx), "block_s1");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "bg_cross");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "bg_loof");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "side_cross");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "side_loof");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "block_l1");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "block_l2");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "block_n1");
+            pushGameResourceFromSprite(string.Format("stage_{0:D2}", Item.stageType), "block_s1");
         }
         
         IEnumerator kEnumerator;

@@ -283,6 +283,10 @@ namespace InApp {
 						gFNAppVersion(_value);
 					}
 				}
+				else if (gFNAppVersion != null)
+				{
+					gFNAppVersion(null);
+				}
 			}
 			else
 			{

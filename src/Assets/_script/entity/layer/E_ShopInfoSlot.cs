@@ -121,7 +121,6 @@ public class E_ShopInfoSlot : EntityScrollSlot
             {
                 IconBg.spriteName = "icon_select";
                 gLevel.gameObject.SetActive(true);
-                return;
             }
             else if (saveInfom.selectItem.itemIdx == vSaveItem.itemIdx)
             {

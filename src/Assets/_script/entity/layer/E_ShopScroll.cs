@@ -104,6 +104,7 @@ public class E_ShopScroll : EntityScroll
     }
     void onStart()
     {
+        SetShopUI();
     }
 
     public void SetItem(Integration.Item _item, SaveInfomation.Item _vSaveItem)

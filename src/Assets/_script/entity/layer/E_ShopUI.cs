@@ -139,6 +139,10 @@ public class E_ShopUI : Entity
                     E_YesOrNoBox.create("아이템을 구매하시겠습니까?", selectBuy);
                 }
             }
+            else if (vItem.ItemUseType == 1 && vItem.isNextLevel == false)
+            {
+                E_OkBox.create(sFunction.onLabelLoadText(1), sFunction.onLabelLoadText(8));
+            }
             else
             {
                 E_YesOrNoBox.create("아이템을 업그레이드 하시겠습니까?", selectUpgerde);

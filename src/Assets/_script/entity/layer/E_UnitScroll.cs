@@ -61,6 +61,7 @@ public class E_UnitScroll : EntityScroll
 
         StaticDataInfomation vGameData = SingletonObject<GameDataMgr>.instance.getGameData<StaticDataInfomation>(GameDataType.StaticDataInfomation);
         Dictionary<ulong, Integration.Unit>.Enumerator enumerator = vGameData.unitIntegrations.enumerator;
+        vUnits.allRemove();
         while (enumerator.MoveNext())
         {
             Integration.Unit i = enumerator.Current.Value;

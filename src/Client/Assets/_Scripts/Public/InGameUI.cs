@@ -392,7 +392,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
 		SaveInfomation _save			= SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(define.GameDataType.SaveInfomation);
 		InGameInfomation _ingame		= SingletonObject<GameDataMgr>.instance.getGameData<InGameInfomation>(define.GameDataType.InGameInfomation);
 
-		if(((int)_save.gold - (int)_ingame.evgold) >= vEVPerGold && null != unit)
+		if(((long)_save.gold - (long)_ingame.evgold) >= vEVPerGold && null != unit)
 		{
 			if(vEVLeaveCount < vEVPerCount)
 			{
@@ -415,7 +415,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
 		}
 
 
-		if(((int)_save.gold - (int)_ingame.evgold) < vEVPerGold || 0 >= vEVLeaveCount)
+		if(((long)_save.gold - (long)_ingame.evgold) < vEVPerGold || 0 >= vEVLeaveCount)
 		{
 			vElevatorButton.enabled = false;
 			vElevatorButton.SetState(UIButtonColor.State.Disabled, true);

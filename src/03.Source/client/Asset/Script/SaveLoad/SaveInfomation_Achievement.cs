@@ -49,6 +49,11 @@ public partial class SaveInfomation : GameData
         get { return vSaveData.achievement.useGold; }
         set { vSaveData.achievement.useGold = value; }
     }
+    public ulong countPaymentCharacter
+    {
+        get { return vSaveData.achievement.countPaymentCharacter; }
+        set { vSaveData.achievement.countPaymentCharacter = value; }
+    }
 
     public bool isAchievementSuccess(staticData.achievements _achievements)
     {
@@ -70,7 +75,7 @@ public partial class SaveInfomation : GameData
                 case staticDefine.achievement.BUGROUP3:               return (float)countPaymentInApp >= _achievements.value1;
                 case staticDefine.achievement.BUGROUP4:               return (float)useGold >= _achievements.value1;
                 case staticDefine.achievement.BUGROUP5:               return units.Count >= _achievements.value1;
-                case staticDefine.achievement.PAYMENTSHOP:            return (float)countStrengthen >= _achievements.value1; 
+                case staticDefine.achievement.PAYMENTSHOP:            return (float)countPaymentCharacter >= _achievements.value1; 
             }
         }
         return false;

@@ -207,6 +207,7 @@ public class E_CharacterUI : Entity,IDataInfomation
                 {
                     _SaveInfomation.gold -= _gold;
                     _SaveInfomation.useGold += _gold;
+                    _SaveInfomation.countPaymentCharacter++;
                 }
                 else
                 {

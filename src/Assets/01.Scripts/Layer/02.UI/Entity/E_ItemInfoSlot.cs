@@ -91,7 +91,7 @@ public class E_ItemInfoSlot : EntityScrollSlot ,IDataInfomation
     //-----------------------------------------------------------------------
     private void SetShopUI()
     {
-        Vector<Entity> _vEntityList = SingletonObject<LayerMgr>.instance.getEntityList(define.EntityType.characterui);
+        Vector<Entity> _vEntityList = SingletonObject<LayerMgr>.instance.getEntityList(define.EntityType.shopui);
 
         vShopUI = _vEntityList.get(0) as E_ShopUI;
     }

@@ -500,7 +500,16 @@ public class E_GameColliderMgr : Entity
 		while(kMap.MoveNext())
 		{
 			Collider.outCollider(_entity, kMap.Current.Value);
-			Collider.outCollider(kMap.Current.Value, _entity);
+
+			Map<ulong, Entity> kOther = vRegistryColliderEntities.get(kMap.Current.Value.identity);
+			if(null == kOther) continue;
+
+			kOther.remove(_entity.identity);
+			if(kOther.count == 0)
+			{
+				onPushColliderContain(kOther);
+				vRegistryColliderEntities.remove(kMap.Current.Value.identity);
+			}
 		}
 
 		onPushColliderContain(kEntity);

@@ -86,6 +86,7 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
     public override void outLayer()
     {
         base.outLayer();
+        onFinish();
     }
     public override void setLayer()
     {

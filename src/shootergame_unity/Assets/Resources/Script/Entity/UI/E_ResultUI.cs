@@ -240,7 +240,7 @@ public class E_ResultUI : Entity , IDataInfomation , ADMobConnect.IADMobEvent , 
 					this.onShowDoubleGold();
 
 				}
-				if( vInGameData.blockCount > vSaveInfomation.highCombo )
+				if( vInGameData.totalBlockCount > vSaveInfomation.highCombo )
 				{
 					this.onShowNewHighScore();
 				}

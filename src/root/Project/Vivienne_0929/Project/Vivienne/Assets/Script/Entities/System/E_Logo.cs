@@ -156,7 +156,11 @@ public class E_Logo : Entity , IAnimationFuction
 
     private void onRequestGameCenterLogin()
     {
-        if (!@global.sFunction.isAvailableNetwork) return;
+        if (!@global.sFunction.isAvailableNetwork)
+        {
+            @global.sFunction.setScene(define.SceneType.main);
+            return;
+        }
 
         E_YesOrNoBox.create(@global.sFunction.toString(@global.sFunction.onLabelLoadText(30)), onReciveGameCenterLogin);
     }
