@@ -95,6 +95,7 @@ public class Host
     string touch(string _args)
     {
         float[] kPoint = _args.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(_text => float.Parse(_text, CultureInfo.InvariantCulture)).ToArray();
+        if (kPoint.Length < 2) { return "usage: touch X Y\n"; }
         Vector2 kPosition = new Vector2(kPoint[0], kPoint[1]);
         Input.SetTouches(new Touch { fingerId = 0, position = kPosition, phase = TouchPhase.Began });
         Engine.RunFrame();

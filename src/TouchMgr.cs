@@ -785,11 +785,11 @@ public partial class TouchMgr : SingletonObject<TouchMgr>
 
                     Collider2D collider2D_ = null;
                     int hitCount = Physics2D.OverlapPointNonAlloc((Vector2)vector, gCollider2Ds, layer);
-                    collider2D_ = gCollider2Ds[0];
+                    collider2D_ = hitCount > 0 ? gCollider2Ds[0] : null;
 
                     if (collider2D_) 
                     {
-                        pickPos = ray_.origin;
+                        pickPos = vector;
                         return collider2D_.gameObject;
                     }
                 }

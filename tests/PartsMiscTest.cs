@@ -35,6 +35,13 @@ public class PartsMiscTest : GameTest
         }
         Assert.Equal((0, 0), (kCell.indexX, kCell.indexY));
         Assert.Equal(15, kCells);
+
+        // two walls in the top row: the path keeps to the row below, not up into the gap between them
+        Grid kTwoWalls = new Grid(new[] { ".#...#..", "........" }, 7);
+        kTwoWalls.runPathFinder();
+        kCells = 1;
+        for (kCell = kTwoWalls.destCell; kCell.parent != null; kCell = kCell.parent) { ++kCells; }
+        Assert.Equal(10, kCells);
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Parts nothing in the game places: TouchEvent (NDrag.cs) and the map scrollers it feeds.
+// Parts nothing in the game places: TouchEvent (NDrag.cs) and the map scrollers it feeds, TouchMgr's world camera.
 public class PartsTouchTest
 {
     // a plain (not ITouchEvent) delegate target: logs each finger's type and position
@@ -75,6 +75,13 @@ public class PartsTouchTest
         Assert.Equal(-16.4f, kCamera.transform.position.x, 3);
         Assert.Equal(0f, kCamera.transform.position.y, 3);
         Assert.Equal("0:100 1:120 1:140 1:160 1:180 1:200 1:220 1:240 1:260 2:260", string.Join(" ", kLog.vLog));
+
+        // six fingers at once: the five touch records go to the first five, the sixth is not heard
+        kLog.vLog.Clear();
+        Input.SetTouches(finger(0, 10f, TouchPhase.Began), finger(1, 20f, TouchPhase.Began), finger(2, 30f, TouchPhase.Began),
+            finger(3, 40f, TouchPhase.Began), finger(4, 50f, TouchPhase.Began), finger(5, 60f, TouchPhase.Began));
+        Engine.RunFrame();
+        Assert.Equal("0:10 0:20 0:30 0:40 0:50", string.Join(" ", kLog.vLog));
     }
 
     [Fact]
@@ -109,6 +116,13 @@ public class PartsTouchTest
         WorldMapScroll2D kMap = placeMap<WorldMapScroll2D>(Vector2.zero, new Vector2(6f, 8f), out Camera kCamera, out _);
         Assert.Equal(new Vector3(-6f, -8f, 0f), kMap.transform.position);
 
+        // loaded again where it stands, away from the origin: its touch box covers the camera's view
+        kMap.load(kCamera);
+        BoxCollider2D kBox = kMap.GetComponent<BoxCollider2D>();
+        Assert.Equal(7.2f, kBox.size.x, 3);
+        Assert.Equal(12.8f, kBox.size.y, 3);
+        Assert.Equal(Vector2.zero, (Vector2)kMap.transform.position + kBox.offset);
+
         Input.SetTouches(finger(0, 360f, TouchPhase.Began));
         Engine.RunFrame();
         for (int i = 1; i <= 2; ++i)
@@ -120,5 +134,22 @@ public class PartsTouchTest
         // 2 moves of 10 px: the map (not the camera) goes 2 units left, once for its 4 cells
         Assert.Equal(-8f, kMap.transform.position.x, 3);
         Assert.Equal(0f, kCamera.transform.position.x, 3);
+    }
+
+    [Fact]
+    public void TouchMgrOnAWorldCameraFindsNothingOnEmptySpace()
+    {
+        Engine.Reset();
+        Engine.rethrow = true;
+        GameObject kCamera = new GameObject("camera");
+        kCamera.transform.position = new Vector3(0f, 0f, -10f);
+        kCamera.AddComponent<Camera>();
+        kCamera.AddComponent<UICamera>().eventType = UICamera.EventType.World_2D;
+        GameObject kBox = new GameObject("box");
+        kBox.AddComponent<BoxCollider2D>();
+        Vector3 kWorld = Vector3.zero, kPick = Vector3.zero;
+
+        Assert.Equal(kBox, TouchMgr.onRayCast(new Vector3(360f, 640f, 0f), ref kWorld, ref kPick));
+        Assert.Null(TouchMgr.onRayCast(new Vector3(100f, 100f, 0f), ref kWorld, ref kPick));
     }
 }

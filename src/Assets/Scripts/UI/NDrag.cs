@@ -53,7 +53,7 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
             onClear();
         }
 
-        public string ToString()
+        public override string ToString()
         {
             return string.Format("FingerID = {0} TouchType = {1} PrevMove = {2} CurMove = {3}", fingerID, touchType, prevPosition.ToString(), currentPosition.ToString());
         }
@@ -393,7 +393,7 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
                 break;
             }
         }
-        if (null == _touchInfo)
+        if (null == _touchInfo && 0 < vTouchStructContain.count)
         {
             _touchInfo = vTouchContain.push(vTouchStructContain.frontPop());
             _touchInfo.fingerID = _fingerID;
@@ -401,7 +401,7 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
             _touchInfo.touchIndex = vTouchContain.count - 1;
             _touchInfo.onTouchIn(_inPos);
         }
-        else
+        else if (null != _touchInfo)
         {
             _touchInfo.onTouch(_inPos);
         }
@@ -417,7 +417,7 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
                 break;
             }
         }
-        if (null == _touchInfo) {
+        if (null == _touchInfo && 0 < vTouchStructContain.count) {
             _touchInfo = vTouchContain.push(vTouchStructContain.frontPop());
             _touchInfo.fingerID = _fingerID;
             _touchInfo.fromObject = gameObject;
@@ -592,7 +592,7 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
                     col = tempCount > 0 ? gCollider2Ds[0] : null;
                     if (col)
                     {
-                        pickPos = ray.origin;
+                        pickPos = point;
                         return col.gameObject;
                     }
                 }

@@ -267,7 +267,7 @@ public class SpriteContainVScroll2D : MonoBehaviour
             vY = aTaraget[2].y + vTailRendererBounds.size.y * 0.5f - vY;
         }
 
-        vTailPostion.y = vY - 0.01f;
+        vTailPostion.y = vY + (_deltaMove > 0 ? 0.01f : -0.01f);
         _tail.transform.position = vTailPostion;
     }
 

@@ -118,11 +118,12 @@ namespace astar{
 		public virtual void makeCost( int _StartX ,int _StartY ,int _DestX ,int _DestY)
 		{
 			if(null == parent){
-				g = 0;h = 0;
+				g = Mathf.Abs( _StartX - vIndexX ) * gASATR_COST_X + Mathf.Abs( _StartY - vIndexY ) * gASATR_COST_Y;
+				h = Mathf.Abs( _DestX - vIndexX ) * gASATR_COST_X + Mathf.Abs( _DestY - vIndexY ) * gASATR_COST_Y;
 				return;
 			}
 
-			vG =  Mathf.Abs( _StartX - vIndexX ) * gASATR_COST_X + Mathf.Abs( _StartY - vIndexY ) * gASATR_COST_Y;
+			vG =  parent.g + Mathf.Abs( parent.indexX - vIndexX ) * gASATR_COST_X + Mathf.Abs( parent.indexY - vIndexY ) * gASATR_COST_Y;
 			vH =  Mathf.Abs( _DestX - vIndexX )  * gASATR_COST_X + Mathf.Abs( _DestY - vIndexY )  * gASATR_COST_Y;
 		}
 	};
@@ -378,6 +379,10 @@ namespace astar{
 			
 			openCell(_StartCell);
 			closeCell(_StartCell);
+			if(_StartCell.indexX == vDestIndexX && _StartCell.indexY == vDestIndexY){
+				vDestCell = _StartCell;
+				return;
+			}
 			
 			vOpenCostContain.sort(new IAstarCostSort());	
 

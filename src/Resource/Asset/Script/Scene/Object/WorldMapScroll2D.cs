@@ -112,9 +112,9 @@ public class WorldMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 				vBoxCollider2D = gameObject.AddComponent<BoxCollider2D>();
 			}
 		}
-		Vector2 lWorldSize = (Vector2)transform.TransformPoint(vScreenConner[(int)EGizmoConner.max] - vScreenConner[(int)EGizmoConner.min]);
+		Vector2 lWorldSize = (Vector2)(vScreenConner[(int)EGizmoConner.max] - vScreenConner[(int)EGizmoConner.min]);
 		vBoxCollider2D.size = new Vector2(Mathf.Abs(lWorldSize.x), Mathf.Abs(lWorldSize.y));
-		vBoxCollider2D.offset = (Vector2)transform.TransformPoint((vScreenConner[(int)EGizmoConner.max] - vScreenConner[(int)EGizmoConner.min]) * 0.5f);
+		vBoxCollider2D.offset = (Vector2)transform.InverseTransformPoint((vScreenConner[(int)EGizmoConner.max] + vScreenConner[(int)EGizmoConner.min]) * 0.5f);
 
 		this.onMoveMapCenter();
 	}
