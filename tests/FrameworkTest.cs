@@ -69,6 +69,7 @@ public class FrameworkTest : GameTest
         E_OkBox kBox = find<E_OkBox>();
         Assert.Single(kLayer.getEntityList(define.EntityType.okbox).vContainPtr);
         Assert.Equal(kBox.transform.parent, kLayer.p_UICamera.transform.parent);
+        Assert.True(kLayer.p_UICamera.orthographic && kLayer.p_WorldCamera.orthographic);
         vHost.execute("wait 0.1");
 
         E_OkBox kKept = kBox;
@@ -95,6 +96,36 @@ public class FrameworkTest : GameTest
         Assert.Equal(new[] { "1", "2" }, kSteps);
         vHost.execute("wait 0.1");
         Assert.Equal(new[] { "1", "2", "next" }, kSteps);
+    }
+
+    [Fact]
+    public void AReplacedCurrentActionIsNoLongerUpdated()
+    {
+        Steps kBehavior = new Steps();
+        Counted kOld = new Counted(), kNew = new Counted();
+        kBehavior.pushAction("unit", "run", kOld);
+        kBehavior.play("run");
+        kBehavior.pushAction("unit", "run", kNew);
+
+        kBehavior.onBehaviourUpdate(null, null, 0f);
+        Assert.Equal(0, kOld.vUpdates);
+    }
+
+    [Fact]
+    public void ATextPairBecomesAVector2()
+    {
+        Assert.Equal(new Vector2(1.5f, -2f), behavior.sFunction.toVector2("1.5:-2"));
+    }
+
+    class Steps : behavior.BehaviorRoot
+    {
+        public void play(string _animation) { setCurrentAction("unit", _animation); }
+    }
+
+    class Counted : behavior.ActionRoot
+    {
+        public int vUpdates;
+        public override bool onActionUpdate(GameObject _me, GameObject _target, float _deltaTime) { ++vUpdates; return false; }
     }
 
     static IEnumerator steps(List<string> _steps)

@@ -129,6 +129,8 @@ public class ADMobConnect
         private void onClosed(object _sender, EventArgs _event)
         {
             send(kListener => kListener.onAdClosed(this, _event));
+            vInterstitial.Destroy();
+            vInterstitial = null;
             onLoad();
         }
 

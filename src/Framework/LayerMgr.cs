@@ -266,6 +266,7 @@ public class LayerMgr : SingletonObject<LayerMgr>
         kObject.transform.localPosition = new Vector3(_position.x, _position.y, -10.0f);
         kObject.AddComponent<AudioListener>();
         Camera kCamera = kObject.AddComponent<Camera>();
+        kCamera.orthographic = true;
         kCamera.orthographicSize = _size;
         return kCamera;
     }

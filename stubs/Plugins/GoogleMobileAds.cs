@@ -46,6 +46,11 @@ namespace GoogleMobileAds.Api
             return vIsLoaded;
         }
 
+        public void Destroy()
+        {
+            vIsLoaded = false;
+        }
+
         // a loaded ad opens, then closes; it is then used up
         public void Show()
         {

@@ -9,6 +9,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
+        public bool orthographic;
         public float orthographicSize = Screen.height / 200f;
         public int cullingMask = -1;
         public float nearClipPlane = 0.3f;

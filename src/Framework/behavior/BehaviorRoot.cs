@@ -29,6 +29,7 @@ namespace behavior
             Action kOld = vActions.get(kKey);
             if (null != kOld)
             {
+                vCurrentActions.remove(kOld);
                 kOld.Dispose();
             }
             vActions.push(kKey, _action);

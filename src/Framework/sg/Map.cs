@@ -29,19 +29,19 @@ namespace sg
         }
 
         //-------------------------------------------------------------------
-        public int count
+        public virtual int count
         {
             get { return vContainPtr.Count; }
         }
 
         //-------------------------------------------------------------------
-        public IEnumerable<V> vValues
+        public virtual IEnumerable<V> vValues
         {
             get { return vContainPtr.Values; }
         }
 
         //-------------------------------------------------------------------
-        public V[] vValuesArray
+        public virtual V[] vValuesArray
         {
             get
             {
@@ -101,6 +101,25 @@ namespace sg
     public class MapSafe<K, V> : Map<K, V>
     {
         private readonly object vLock = new object();
+
+        //-------------------------------------------------------------------
+        public override int count
+        {
+            get { lock (vLock) { return base.count; } }
+        }
+
+        //-------------------------------------------------------------------
+        // a copy, so it may be walked while another thread changes the map
+        public override IEnumerable<V> vValues
+        {
+            get { return vValuesArray; }
+        }
+
+        //-------------------------------------------------------------------
+        public override V[] vValuesArray
+        {
+            get { lock (vLock) { return base.vValuesArray; } }
+        }
 
         //-------------------------------------------------------------------
         public override V push(K _key, V _value)

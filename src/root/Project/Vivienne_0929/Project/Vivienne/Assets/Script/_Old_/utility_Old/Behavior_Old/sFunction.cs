@@ -222,7 +222,7 @@ namespace behavior
 
             string[] tmpSplit = utillity.Parser.parserFromSplit( _value, ":" );
 
-            if( null == tmpSplit || tmpSplit.Length != 3 ) return @global.sValue.gEmptyVector3;
+            if( null == tmpSplit || tmpSplit.Length != 2 ) return @global.sValue.gEmptyVector3;
 
             Vector2 tmpVector = Vector2.zero;
 
