@@ -10,8 +10,8 @@ public partial class SaveInfomation : GameData
         {
             this.vSaveData.lastConnect = DateTime.UtcNow;
         }
-        string error = global::utillity.sFunction.objectToJson(this.vSaveData);
-        this.vSaveStream.vStream = global::utillity.Compress.compressionFromString(error);
+        string kJson = utillity.sFunction.objectToJson(this.vSaveData);
+        this.vSaveStream.vStream = Compress.compressionFromString(kJson);
     }
 
     private void streamToSaveData()
@@ -19,17 +19,16 @@ public partial class SaveInfomation : GameData
         if(false == string.IsNullOrEmpty(this.vSaveStream.vStream))
         {
             string vResult = Compress.decompressionFromString(this.vSaveStream.vStream);
-            this.vSaveData = global::utillity.sFunction.jsonToClass<SaveData>(vResult);
+            this.vSaveData = utillity.sFunction.jsonToClass<SaveData>(vResult);
         }   
     }
 
     public void onRequestGameDataSave()
     {
-        string error = global::utillity.sFunction.objectToJson(this.vSaveData);
-        error = Compress.compressionFromString(error);
-        DateTime dt = System.DateTime.Now;
-        string dtStr = @global.sFunction.toString("DigHero {0}", dt.ToString());
-        GameCenter.GameCenter.requestSave(true, "DigHero", "DigHero", dtStr, error, string.Empty, this.onReciverGameDataSave);
+        string kSaveData = utillity.sFunction.objectToJson(this.vSaveData);
+        kSaveData = Compress.compressionFromString(kSaveData);
+        string dtStr = @global.sFunction.toString("DigHero {0}", DateTime.Now.ToString());
+        GameCenter.GameCenter.requestSave(true, "DigHero", "DigHero", dtStr, kSaveData, string.Empty, this.onReciverGameDataSave);
     }
 
     private void onReciverGameDataSave(DevicePluginStream.ResponesStream _origin, bool _value)
@@ -46,8 +45,6 @@ public partial class SaveInfomation : GameData
 
     public void onRequestGameDataLoad()
     {
-        string error = global::utillity.sFunction.objectToJson(this.vSaveData);
-        error = Compress.compressionFromString(error);
         GameCenter.GameCenter.requestLoad(true, "DigHero", "DigHero", this.onReciverGameDataLoad);
     }
 
@@ -60,7 +57,7 @@ public partial class SaveInfomation : GameData
         }
         E_OkBox.create(string.Empty, "Load Success");
         string vResult = Compress.decompressionFromString(_value);
-        this.vSaveData = global::utillity.sFunction.jsonToClass<SaveData>(vResult);
+        this.vSaveData = utillity.sFunction.jsonToClass<SaveData>(vResult);
         write();
     }
 }
