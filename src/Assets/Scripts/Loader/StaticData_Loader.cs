@@ -66,7 +66,6 @@ public class StaticDataInfomation : GameData
 
 	public override void loadDataBase()
 	{
-		string kPath = sFunction.getWriteFolder( sValue.gOriginStaticData );
 		EventActionMgr.eventPush( EventAction.createCoroutine( this.loadDataBaseInCoroutine(), null ) );
 	}
 	public IEnumerator loadDataBaseInCoroutine() {
@@ -297,24 +296,24 @@ public class StaticDataInfomation : GameData
 		var kUnitiers = units.enumerator;
 		while (kUnitiers.MoveNext())
 		{
-			unit kItem = kUnitiers.Current.Value;
+			unit kUnit = kUnitiers.Current.Value;
 
 			Integration.Unit kinstigration = new Integration.Unit();
-			if (kinstigration.load(kItem))
+			if (kinstigration.load(kUnit))
 			{
-				vUnitIntegrations.push(kItem.idx, kinstigration);
+				vUnitIntegrations.push(kUnit.idx, kinstigration);
 			}
 		}
 		vBlockIntegrations.allRemove();
 		var kBlockiers = blocks.enumerator;
 		while (kBlockiers.MoveNext())
 		{
-			block kItem = kBlockiers.Current.Value;
+			block kBlock = kBlockiers.Current.Value;
 
 			Integration.Block kinstigration = new Integration.Block();
-			if (kinstigration.load(kItem))
+			if (kinstigration.load(kBlock))
 			{
-				vBlockIntegrations.push(kItem.idx, kinstigration);
+				vBlockIntegrations.push(kBlock.idx, kinstigration);
 			}
 		}
 	}

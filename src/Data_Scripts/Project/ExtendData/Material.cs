@@ -18,7 +18,6 @@ namespace Extends
 			{
 				return false;
 			}
-			StaticDataInfomation	lInfo		= SingletonObject<GameDataMgr>.instance.getGameData<StaticDataInfomation>(GameDataType.StaticDataInfomation);
 			vMaterialType						= _materialType;
 			vPercent							= _percent;
 			return true;

@@ -99,7 +99,6 @@ namespace Integration
 			{
 				ulong _idx = ulong.Parse(_appearArray[i]);
 				float _percent = float.Parse(_appearPercent[i]);
-				staticData.block _block = _staticInfo.blocks.get(_idx);
 
 				Extends.Block _ex = new Extends.Block();
 				_ex.load(_idx, _percent);
