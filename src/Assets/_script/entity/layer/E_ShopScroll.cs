@@ -57,21 +57,19 @@ public class E_ShopScroll : EntityScroll
     {
         Integration.Item item = vItems.get(_index);
 
-        E_ShopInfoSlot vItem = _item.GetComponent<E_ShopInfoSlot>();
-        if(null != vItem)
+        E_ShopInfoSlot slot = _item.GetComponent<E_ShopInfoSlot>();
+        if(null != slot)
         {
-            vItem.onParser(item, this);
+            slot.onParser(item, this);
         }
     }
 
     protected override void outItem(int _index, EntityScrollSlot _item)
     {
-        Integration.Item item = vItems.get(_index);
-
-        E_ShopInfoSlot vItem = _item.GetComponent<E_ShopInfoSlot>();
-        if(null != vItem)
+        E_ShopInfoSlot slot = _item.GetComponent<E_ShopInfoSlot>();
+        if(null != slot)
         {
-            vItem.onFinish();
+            slot.onFinish();
         }
     }
 

@@ -49,7 +49,7 @@ public class E_UnitScroll : EntityScroll
 
     }
 
-    void SetUpgradeUI()
+    void SetCharacterUI()
     {
         Vector<Entity> list = SingletonObject<LayerMgr>.instance.getEntityList(EntityType.characterui);
         vCharacterUI = list.get(0) as E_CharacterUI;
@@ -57,7 +57,7 @@ public class E_UnitScroll : EntityScroll
 
     void onStart()
     {
-        SetUpgradeUI();
+        SetCharacterUI();
 
         StaticDataInfomation vGameData = SingletonObject<GameDataMgr>.instance.getGameData<StaticDataInfomation>(GameDataType.StaticDataInfomation);
         Dictionary<ulong, Integration.Unit>.Enumerator enumerator = vGameData.unitIntegrations.enumerator;
@@ -78,27 +78,25 @@ public class E_UnitScroll : EntityScroll
     {
     }
 
-    protected override void enterItem(int _index, EntityScrollSlot _unit)
+    protected override void enterItem(int _index, EntityScrollSlot _item)
     {
        Integration.Unit unit = vUnits.get(_index);
 
 
-        E_UnitInfoSlot vItem = _unit.GetComponent<E_UnitInfoSlot>();
-        if(null != vItem)
+        E_UnitInfoSlot slot = _item.GetComponent<E_UnitInfoSlot>();
+        if(null != slot)
         {
 
-            vItem.onParser(unit, this);
+            slot.onParser(unit, this);
         }
     }
 
     protected override void outItem(int _index, EntityScrollSlot _item)
     {
-        Integration.Unit item = vUnits.get(_index);
-
-        E_UnitInfoSlot vItem = _item.GetComponent<E_UnitInfoSlot>();
-        if(null != vItem)
+        E_UnitInfoSlot slot = _item.GetComponent<E_UnitInfoSlot>();
+        if(null != slot)
         {
-            vItem.onFinish();
+            slot.onFinish();
         }
     }
 
