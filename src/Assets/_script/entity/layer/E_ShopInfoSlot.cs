@@ -162,13 +162,10 @@ public class E_ShopInfoSlot : EntityScrollSlot
 
     public void readFromDataInfomation(GameData _GameData)
     {
-        GameDataType param_GameDataType = _GameData.p_DataType;
-        switch (param_GameDataType)
+        switch (_GameData.p_DataType)
         {
             case GameDataType.SaveInfomation:
                 {
-                    SaveInfomation saveInfom = _GameData as SaveInfomation;
-                    
                 }
                 break;
         }
@@ -177,12 +174,10 @@ public class E_ShopInfoSlot : EntityScrollSlot
 
     public void updateFromDataInfomation(GameData _GameData)
     {
-        GameDataType param_GameDataType = _GameData.p_DataType;
-        switch (param_GameDataType)
+        switch (_GameData.p_DataType)
         {
             case GameDataType.SaveInfomation:
                 {
-                    SaveInfomation saveInfom = _GameData as SaveInfomation;
                     if (vItem != null && gameObject.activeInHierarchy == true)
                     {
                         onShow();

@@ -206,8 +206,7 @@ public class E_ShopUI : Entity
 
     public void readFromDataInfomation(GameData _GameData)
     {
-        GameDataType param_GameDataType = _GameData.p_DataType;
-        switch (param_GameDataType)
+        switch (_GameData.p_DataType)
         {
             case GameDataType.SaveInfomation:
                 {
@@ -223,12 +222,10 @@ public class E_ShopUI : Entity
 
     public void updateFromDataInfomation(GameData _GameData)
     {
-        GameDataType param_GameDataType = _GameData.p_DataType;
-        switch (param_GameDataType)
+        switch (_GameData.p_DataType)
         {
             case GameDataType.SaveInfomation:
                 {
-                    SaveInfomation saveinfom = _GameData as SaveInfomation;
                     onShowItem();
                     SetMainUI();
                 }

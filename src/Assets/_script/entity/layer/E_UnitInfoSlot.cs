@@ -141,13 +141,10 @@ public class E_UnitInfoSlot : EntityScrollSlot
 
     public void readFromDataInfomation(GameData _GameData)
     {
-        GameDataType param_GameDataType = _GameData.p_DataType;
-        switch (param_GameDataType)
+        switch (_GameData.p_DataType)
         {
             case GameDataType.SaveInfomation:
                 {
-                    SaveInfomation saveInfom = _GameData as SaveInfomation;
-                    
                 }
                 break;
         }
@@ -156,12 +153,10 @@ public class E_UnitInfoSlot : EntityScrollSlot
 
     public void updateFromDataInfomation(GameData _GameData)
     {
-        GameDataType param_GameDataType = _GameData.p_DataType;
-        switch (param_GameDataType)
+        switch (_GameData.p_DataType)
         {
             case GameDataType.SaveInfomation:
                 {
-                    SaveInfomation saveInfom = _GameData as SaveInfomation;
                     if (vUnit != null && gameObject.activeInHierarchy == true)
                     {
                         onShow();
@@ -174,8 +169,6 @@ public class E_UnitInfoSlot : EntityScrollSlot
 
     public void onSelect()
     {
-        SaveInfomation saveInfom = SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(GameDataType.SaveInfomation);
-
         characterUI.onParser(vUnit, vSaveUnit);
         SingletonObject<SoundMgr>.instance.playEffectFromUI("ButtonTouch");
     }
