@@ -16,9 +16,9 @@ public class CheckStar : MonoBehaviour
             vStarSprite[i].gameObject.SetActive(false);
         }
 
-        for( int len = 0 ; len < _count ; ++len )
+        for( int i = 0 ; i < _count ; ++i )
         {
-            vStarSprite[len].gameObject.SetActive(true);
+            vStarSprite[i].gameObject.SetActive(true);
         }
     }
 }

@@ -80,9 +80,7 @@ public class UpgradeSlot : EntityScrollSlot
 
     public void onPressedSlot( UpgradeSlot _slot )
     {
-        UpgradeSlot tmpSlot = _slot;
-
-        upgradeUI.onPressedSlot(tmpSlot);
+        upgradeUI.onPressedSlot(_slot);
     }
 
     public E_UpgradeUI upgradeUI
@@ -91,9 +89,9 @@ public class UpgradeSlot : EntityScrollSlot
         {
             if (null == vUpgradeUI)
             {
-                Vector<Entity> len = SingletonObject<LayerMgr>.instance.getEntityList(define.EntityType.upgradeui);
+                Vector<Entity> tmpList = SingletonObject<LayerMgr>.instance.getEntityList(define.EntityType.upgradeui);
 
-                vUpgradeUI = len.get(0) as E_UpgradeUI;
+                vUpgradeUI = tmpList.get(0) as E_UpgradeUI;
             }
             return vUpgradeUI;
         }

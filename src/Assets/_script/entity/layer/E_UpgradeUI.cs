@@ -163,8 +163,8 @@ public class E_UpgradeUI : Entity
         { 
             if(null == vUpgradeScroll)
             {
-                Vector<Entity> vEntity = SingletonObject<LayerMgr>.instance.getEntityList(EntityType.upgradescroll);
-                vUpgradeScroll = vEntity.get(0) as E_UpgradeScroll;
+                Vector<Entity> list = SingletonObject<LayerMgr>.instance.getEntityList(EntityType.upgradescroll);
+                vUpgradeScroll = list.get(0) as E_UpgradeScroll;
             }
 
             return vUpgradeScroll;
