@@ -116,7 +116,7 @@ public class LogoSceneLoader : SceneLoader
     {
         base.loadResouce();
 
-        GameObject tmpPrefab = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "logoui", "logo", false);
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "logoui", "logo", false);
 
         return true;
     }

@@ -147,8 +147,7 @@ public class E_ResultUI : Entity , IDataInfomation , ADMobConnect.IADMobEvent , 
 		{
 			if( vSaveInfomation.isUseAdvertising )
 			{
-				string vPoint = ADs.InterstitialList.g01;
-				ADMobConnect.onShow( vPoint );
+				ADMobConnect.onShow( ADs.InterstitialList.g01 );
 			}
 		}
 		else

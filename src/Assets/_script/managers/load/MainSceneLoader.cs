@@ -42,7 +42,7 @@ public class MainSceneLoader : SceneLoader
     {
         base.loadResouce();
 
-		GameObject gpUpgradeUI =  SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "mainui", "mainui");
+		SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "mainui", "mainui");
 
         return true;
     }
