@@ -157,8 +157,7 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
     {
         get
         {
-            bool flag = vBehavior.currentAnimationName.Equals("elevator") && evRemoveBlockCount > 0;
-            return flag;
+            return vBehavior.currentAnimationName.Equals("elevator") && evRemoveBlockCount > 0;
         }
     }
     public bool isFever
@@ -926,8 +925,6 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
     }
     public void onChangeAniamtion(string _animation)
     {
-        bool flag = false;
-
         if (_animation.Equals("resurrection"))
         {
             _animation = "drill_ing";
@@ -1000,7 +997,7 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
     }
     public BasicCollider objectCollider()
     {
-        return vCollider as BasicCollider;
+        return vCollider;
     }
     public void enterCollider()
     {
@@ -1011,7 +1008,7 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
     }
     public void enterCollider(Entity _me, Entity _other)
     {
-        define.EntityType _type = (define.EntityType)_other.p_Type;
+        define.EntityType _type = _other.p_Type;
         switch (_type)
         {
             case define.EntityType.block:
@@ -1022,7 +1019,7 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
     }
     public void onCollider(Entity _me, Entity _other)
     {
-        define.EntityType _type = (define.EntityType)_other.p_Type;
+        define.EntityType _type = _other.p_Type;
         switch (_type)
         {
             case define.EntityType.block:
@@ -1112,7 +1109,7 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
     }
     public void outCollider(Entity _me, Entity _other)
     {
-        define.EntityType _type = (define.EntityType)_other.p_Type;
+        define.EntityType _type = _other.p_Type;
         switch(_type)
         {
             case define.EntityType.block:
@@ -1140,8 +1137,6 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
         {
             case define.GameDataType.InGameInfomation:
                 {
-                    InGameInfomation _data = _GameData as InGameInfomation;
-
                     break;
                 }
         }
@@ -1153,8 +1148,6 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
         {
             case define.GameDataType.InGameInfomation:
                 {
-                    InGameInfomation _data = _GameData as InGameInfomation;
-
                     break;
                 }
         }
