@@ -141,8 +141,6 @@ public class Block : MonoBehaviour
         vNextStage = null;
         vItem = _item;
 
-		string category = vCurrentStage .category ;
-
 		vBlockExtend = _currentStage .gachaBlock ();
 
         if (_isOk)
