@@ -286,7 +286,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
 		// 튜토리얼
 		if(false == _save.isTipSkip)
 		{
-			GameObject _tutorial	= SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "tipui", "tipui", false);
+			SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "tipui", "tipui", false);
 		}
 		
 		// ready
@@ -334,7 +334,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
 			vElevatorButton.gameObject.SetActive(true);
 			if(false == _save.isEVTip)
 			{
-				GameObject _evTip = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "tipui", "evtipui", false);
+				SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "tipui", "evtipui", false);
 	
 				_save.isEVTip = true;
 				_save.onSave ();
@@ -353,7 +353,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
 	//-------------------------------------------------------------------------------
 	public void onPressedPause()
 	{
-		GameObject _pause = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "pausepopui", "pausepopui", false);
+		SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "pausepopui", "pausepopui", false);
 	}//onPressedPause()
 
 	//-------------------------------------------------------------------------------
@@ -610,7 +610,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
 
 		if(false == _isShowAdvertising)
 		{
-			GameObject _result = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "resultui", "resultui", false);
+			SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "resultui", "resultui", false);
 		}
 	}//onFinishGameOver()
 
@@ -674,7 +674,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
 	//-------------------------------------------------------------------------------
 	private void onOpenResultUI()
 	{
-		GameObject _result = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "resultui", "resultui", false);
+		SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject> (string.Empty, "resultui", "resultui", false);
 	}//onOpenResultUI()
 
 	//-------------------------------------------------------------------------------
