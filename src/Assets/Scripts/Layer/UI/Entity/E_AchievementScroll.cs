@@ -168,7 +168,6 @@ public class E_AchievementScroll : EntityScroll,IDataInfomation
             case define.GameDataType.SaveInfomation:
 
             {
-                SaveInfomation _SaveInfomation = _GameData as SaveInfomation;
             }
                 break;
         }
@@ -185,7 +184,6 @@ public class E_AchievementScroll : EntityScroll,IDataInfomation
 
             case define.GameDataType.SaveInfomation:
                 {
-                    SaveInfomation _SaveInfomation = _GameData as SaveInfomation;
                 }
                 break;
         }

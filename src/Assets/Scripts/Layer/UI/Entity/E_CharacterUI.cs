@@ -248,7 +248,6 @@ public class E_CharacterUI : Entity,IDataInfomation
         {
             case define.GameDataType.SaveInfomation:
             {
-                SaveInfomation _SaveInfomation = _GameData as SaveInfomation;
                  onParser();
                  onShowUnit();
                 SetMainUI();
@@ -437,9 +436,7 @@ public class E_CharacterUI : Entity,IDataInfomation
     private void CheckNumberofStart(staticData.unit _unit)
     {
 
-        staticData.unit _char = _unit;
-        
-        switch (_char.idx)
+        switch (_unit.idx)
         {
             case 1:
             {

@@ -171,7 +171,6 @@ public class E_ItemInfoSlot : EntityScrollSlot ,IDataInfomation
         {
             case define.GameDataType.SaveInfomation:
             {
-                SaveInfomation _SaveInfomation = _GameData as SaveInfomation;
 
 
             }
@@ -187,8 +186,6 @@ public class E_ItemInfoSlot : EntityScrollSlot ,IDataInfomation
         {
             case define.GameDataType.SaveInfomation:
             {
-                SaveInfomation _SaveInfomation = _GameData as SaveInfomation;
-
                 if (vItem == null)
                     return;
                 
@@ -205,8 +202,6 @@ public class E_ItemInfoSlot : EntityScrollSlot ,IDataInfomation
     //-----------------------------------------------------------------------
     public void onSelect()
     {
-        SaveInfomation _SaveInfomation = SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(define.GameDataType.SaveInfomation);
-    
        shopUI.onParser(vItem,vSaveItem);
       
         SingletonObject<SoundMgr>.instance.playEffectFromUI("ButtonTouch");
