@@ -55,7 +55,6 @@ public class E_ItemScroll : EntityScroll
 
     protected override void outItem(int _index, EntityScrollSlot _item)
     {
-        Integration.Item tItem = vItems.get(_index);
         E_ItemInfoSlot tItemInfoSlot = _item.GetComponent<E_ItemInfoSlot>();
         if(null != tItemInfoSlot)
         {

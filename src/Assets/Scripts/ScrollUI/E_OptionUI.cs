@@ -239,7 +239,7 @@ public class E_OptionUI : Entity
 
 	public void onGoGallery()
 	{
-		GameObject tGallery = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "galleryui", "galleryui");
+		SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "galleryui", "galleryui");
 		SingletonObject<LayerMgr>.instance.remove(this);
 	}
 

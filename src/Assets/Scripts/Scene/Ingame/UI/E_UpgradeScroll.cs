@@ -89,8 +89,6 @@ public class E_UpgradeScroll : EntityScroll
 
     public override void onResetFinish()
     {
-        int _count = vUpgradeSlotExtends.count;
-
-        p_MaxLine = _count;
+        p_MaxLine = vUpgradeSlotExtends.count;
     }
 }
