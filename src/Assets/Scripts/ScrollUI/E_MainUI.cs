@@ -113,7 +113,6 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
         {
             if(@global.sValue.gWorldTime > 0.0f) // 게임 씬은 게임 전과 후가 다르다.
             {
-                SaveInfomation tGameData = SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(define.GameDataType.SaveInfomation);
                 @global.sFunction.requestGameOut();
                 return true;
             }
@@ -177,19 +176,19 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
 
     private void onStart()
     {
-        TweenPosition[] tTweenPosition = vDownSprite.gameObject.GetComponents<TweenPosition>();
-        vTweenDownSpriteUp = tTweenPosition[0];
-        vTweenDownSpriteDown = tTweenPosition[1];
+        TweenPosition[] tDownSpriteTweens = vDownSprite.gameObject.GetComponents<TweenPosition>();
+        vTweenDownSpriteUp = tDownSpriteTweens[0];
+        vTweenDownSpriteDown = tDownSpriteTweens[1];
 
-        TweenPosition[] tTweenPosition2 = vDownTitle.gameObject.GetComponents<TweenPosition>();
-        vTweenUpSpriteTitle = tTweenPosition2[2];
-        vTweenUpSpriteTitleLoop = tTweenPosition2[1];
+        TweenPosition[] tDownTitleTweens = vDownTitle.gameObject.GetComponents<TweenPosition>();
+        vTweenUpSpriteTitle = tDownTitleTweens[2];
+        vTweenUpSpriteTitleLoop = tDownTitleTweens[1];
 
-        TweenPosition[] tTweenPosition5 = vUPBar.gameObject.GetComponents<TweenPosition>();
-        vTweenUpSpriteBar = tTweenPosition5[0];
+        TweenPosition[] tUpBarTweens = vUPBar.gameObject.GetComponents<TweenPosition>();
+        vTweenUpSpriteBar = tUpBarTweens[0];
 
-        TweenPosition[] tTweenPosition6 = vUpMenu.gameObject.GetComponents<TweenPosition>();
-        vTweenUpSpriteMenu = tTweenPosition6[0];
+        TweenPosition[] tUpMenuTweens = vUpMenu.gameObject.GetComponents<TweenPosition>();
+        vTweenUpSpriteMenu = tUpMenuTweens[0];
 
         SetItemIcon();
         onStartTip();
@@ -270,19 +269,19 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
 
     public void onGoOption()
     {
-        GameObject tObj = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "optionui", "optionui");
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "optionui", "optionui");
         SingletonObject<SoundMgr>.instance.playEffectFromUI("PopUp_Open");
     }
 
     public void onGoShop()
     {
-        GameObject tObj = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "characterui", "characterui");
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "characterui", "characterui");
         SingletonObject<SoundMgr>.instance.playEffectFromUI("PopUp_Open");
     }
 
     public void onGoItemui()
     {
-        GameObject tObj = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "upgradeui", "upgradeui");
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "upgradeui", "upgradeui");
         SingletonObject<SoundMgr>.instance.playEffectFromUI("PopUp_Open");
     }
 
@@ -382,7 +381,6 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
         if (null == vPresentBox)
             return true;
 
-        SaveInfomation tSaveData = SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(define.GameDataType.SaveInfomation);
         return vPresentBox.cooltimeEnd <= System.DateTime.UtcNow;
     }
 
