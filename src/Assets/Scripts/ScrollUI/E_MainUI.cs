@@ -120,7 +120,7 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
 
         return false;
     }
-    #region Custum - Fuction : onUpdateFromLayer() | Fibonacci Sequence Line
+    #region Custum - Fuction : onUpdateFromLayer()
     public override void onUpdateFromLayer()
 	{       
         
@@ -524,7 +524,7 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
     }
 
 
-    #region Custum - Fuction : onResult(UnityAdsConnect.Advertising _object, UnityAdsConnect.eResult _result) | Fibonacci Sequence Line
+    #region Custum - Fuction : onResult(UnityAdsConnect.Advertising _object, UnityAdsConnect.eResult _result)
     public void onResult(UnityAdsConnect.Advertising _object, UnityAdsConnect.eResult _result)
     {
         switch (_result)
@@ -571,14 +571,14 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
         vTipPlayTimer.onStartTimer(5.0f, onEndTip);	
     }
 
-    #region Common - Fuction : onPressedRank() | Fibonacci Sequence Line
+    #region Common - Fuction : onPressedRank()
     public void onPressedRank()
     {
         onCheckGameCenterLogin();
     }
     #endregion
 
-    #region Common - Fuction : onCheckGameCenterLogin() | Fibonacci Sequence Line
+    #region Common - Fuction : onCheckGameCenterLogin()
     private void onCheckGameCenterLogin()
     {
         if(@global.sFunction.isAvailableNetwork)
@@ -593,7 +593,7 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
     }
     #endregion
 
-    #region Common - Fuction : onReciveGameCenterLogin() | Fibonacci Sequence Line
+    #region Common - Fuction : onReciveGameCenterLogin(bool _value)
     private void onReciveGameCenterLogin(bool _value)
     {
         if(_value == true)
@@ -605,20 +605,20 @@ public class E_MainUI : Entity, IDataInfomation, UnityAdsConnect.IUnityAdsEvent
     #endregion
 
 
-    #region Common - Fuction : onRequestScore(int _value) | Fibonacci Sequence Line
+    #region Common - Fuction : onRequestScore(int _value)
     private void onRequestScore(int _value)
     {
     }
     #endregion
 
-    #region Common - Fuction : onReciveScore(int _result) | Fibonacci Sequence Line
+    #region Common - Fuction : onReciveScore(bool _value)
     private void onReciveScore(bool _value)
     {
         E_YesOrNoBox.create(@global.sFunction.onLabelLoadText(3002), onReciveSponsorRank);
     }
     #endregion
 
-    #region Common - Fuction : onReciveSponsorRank(bool _value) | Fibonacci Sequence Line
+    #region Common - Fuction : onReciveSponsorRank(bool _value)
     private void onReciveSponsorRank(bool _value)
     {
         if (_value == true)

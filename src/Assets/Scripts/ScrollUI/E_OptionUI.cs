@@ -88,7 +88,7 @@ public class E_OptionUI : Entity
         return false;
     }
 
-    #region Custum - Fuction : onUpdateFromLayer() | Fibonacci Sequence Line
+    #region Custum - Fuction : onUpdateFromLayer()
     public override void onUpdateFromLayer()
     {
         base.onUpdateFromLayer();
