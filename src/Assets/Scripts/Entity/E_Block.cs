@@ -368,7 +368,7 @@ public class E_Block : Entity, ProtocolPool.IProtocol, sgColliderLayer.ICollider
 
 		if (!_block.isOk) { return -1; }
 
-		bool isStatus = _block.onBreak(_unit);
+		_block.onBreak(_unit);
 		if (!_block.isClear) { return 1; }
 
 		_left.onFinish();

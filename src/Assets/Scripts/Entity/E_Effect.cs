@@ -237,8 +237,6 @@ public class E_Effect : Entity, IAnimation, IAnimationFuction
 	}
 
 	public void onChangeAniamtion(string _animation){
-		bool isFlag = false;
-
 		if (null != vAnimator) { vAnimator.onPlay(_animation); }
 	}
 

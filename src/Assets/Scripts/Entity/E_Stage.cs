@@ -204,7 +204,6 @@ public class E_Stage : Entity , ProtocolPool.IProtocol , IDataInfomation
 	{
 		if( null == _parent )
 		{
-			float vScreenWidth = global.sValue.gResolutionWidth * global.sFunction.getResolusionPerUnits();
 			float vScreenHeight = global.sValue.gResolutionHeight * global.sFunction.getResolusionPerUnits();
 			
 			// 붙일 거리
@@ -304,8 +303,6 @@ public class E_Stage : Entity , ProtocolPool.IProtocol , IDataInfomation
 	//! 화면안에있으면 true 화면 밖에 있으면 fals
 	private bool isScreenIn( E_Block _block )
 	{
-		bool isActive = _block.gameObject.activeSelf;
-
 		Vector3[] vBoundCorners =_block.rendererConner;
 
 		return utillity.sFunction.isCollider2D( vBoundCorners , vScreenConner );
@@ -363,8 +360,6 @@ public class E_Stage : Entity , ProtocolPool.IProtocol , IDataInfomation
 	{
 		vBlockIntensityValue += global.sFunction.worldTime * 720;
 		if( vBlockIntensityValue >= 180 ) vBlockIntensityValue -= 180;
-		
-		float vResult = 1 + Mathf.Sin( 0.017453292f * vBlockIntensityValue * 2 ) * 0.5f;
 	}
 	//! 스테이지 로드
 	public void loadStage( ulong _stageIndex )
@@ -430,7 +425,6 @@ public class E_Stage : Entity , ProtocolPool.IProtocol , IDataInfomation
 		{
 		case define.GameDataType.InGameInfomation :
 			{
-				InGameInfomation vInGameData = _GameData as InGameInfomation;
 			}
 			break;
 		}
@@ -443,7 +437,6 @@ public class E_Stage : Entity , ProtocolPool.IProtocol , IDataInfomation
 		{
 		case define.GameDataType.InGameInfomation :
 			{
-				InGameInfomation vInGameData = _GameData as InGameInfomation;
 			}
 			break;
 		}

@@ -68,8 +68,6 @@ public class E_GameOut : Entity
 
 	public void pressedYes()
 	{
-		SaveInfomation saveInfomation = SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(define.GameDataType.SaveInfomation);
-
 		if (null != f_closeAction)
 		    f_closeAction(true);
 
@@ -101,13 +99,12 @@ public class E_GameOut : Entity
 
     public static Entity create(int _gameoutck, string _detail, E_GameOut.closeAction _Action)
     {
-       int _linkidx = 0;
-       _linkidx = UnityEngine.Random.Range(1, 4);
+       int kLinkIdx = UnityEngine.Random.Range(1, 4);
 
         GameObject obj = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>("common", string.Empty, "gameout", false);
         E_GameOut gameOut = obj.GetComponent<E_GameOut>();
 
-        gameOut.setDetail(_detail, _gameoutck, _linkidx);
+        gameOut.setDetail(_detail, _gameoutck, kLinkIdx);
         gameOut.pf_closeAction = _Action;
 
         return gameOut;

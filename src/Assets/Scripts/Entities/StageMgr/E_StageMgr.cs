@@ -146,7 +146,6 @@ public class E_StageMgr : Entity , IDataInfomation
 
         StaticDataInfomation kStaticDataInfomation = SingletonObject<GameDataMgr>.instance.getGameData<StaticDataInfomation>(GameDataType.StaticDataInfomation);
         InGameInfomation kGameInfomation = SingletonObject<GameDataMgr>.instance.getGameData<InGameInfomation>(GameDataType.InGameInfomation);               
-        SaveInfomation kSaveInfomation = SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(GameDataType.SaveInfomation);
          
         onLoadUnit();
         onLoadStage();
@@ -392,7 +391,6 @@ public class E_StageMgr : Entity , IDataInfomation
 
     public void onLoadUnit()
     {
-        InGameInfomation kGameInfomation = SingletonObject<GameDataMgr>.instance.getGameData<InGameInfomation>(GameDataType.InGameInfomation);
         SaveInfomation kSaveInfomation = SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(GameDataType.SaveInfomation);
 
         vUnit = new Extends.Unit();

@@ -28,9 +28,9 @@ public class GameSceneLoader : SceneLoader
         base.loadResouce();
 
         @global.sValue.gMapSpeed = 0.5f;
-        GameObject _stageMgr = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "common", "stagemgr", false);
-        GameObject _resourceMgr = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "common", "gameresourcemgr", false);
-        GameObject _colliderMgr = SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "common", "gamecollidermgr", false);
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "common", "stagemgr", false);
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "common", "gameresourcemgr", false);
+        SingletonObject<AssetsMgr>.instance.loadPrefabResouce<GameObject>(string.Empty, "common", "gamecollidermgr", false);
 
 
         return true;
