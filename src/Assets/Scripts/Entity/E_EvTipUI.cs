@@ -70,7 +70,7 @@ public class E_EvTipUI : Entity
 		base.onLateUpdateFromLayer();
 	}
 	//===============================================================
-	// 1) Text
+	// Text
 	//===============================================================
 	public void onStart() {
         vOkText.text = @global.sFunction.onLabelLoadText(9);
