@@ -211,7 +211,7 @@ public partial class InGameInfomation : GameData
 	}
 	public string goldText
 	{
-		get{return global::sFunction.moneyToString(gold);}
+		get{return sFunction.moneyToString(gold);}
 	}
 	public ulong cash
 	{
@@ -282,17 +282,17 @@ public partial class InGameInfomation : GameData
 		stone4 = 0;
 
 		{
-			Dictionary<ulong, Extends.ItemEquip>.Enumerator _key = vItemEquips.enumerator;
-			while(_key.MoveNext())
+			Dictionary<ulong, Extends.ItemEquip>.Enumerator kItemEquips = vItemEquips.enumerator;
+			while(kItemEquips.MoveNext())
 			{
-				if(null != _key.Current.Value.vSaveItem)
+				if(null != kItemEquips.Current.Value.vSaveItem)
 				{
-					if(0 != _key.Current.Value.vSaveItem.count)
+					if(0 != kItemEquips.Current.Value.vSaveItem.count)
 					{
-						_key.Current.Value.vSaveItem.count--;
-						if(0 > _key.Current.Value.vSaveItem.count)
+						kItemEquips.Current.Value.vSaveItem.count--;
+						if(0 > kItemEquips.Current.Value.vSaveItem.count)
 						{
-							_key.Current.Value.vSaveItem.count = 0;
+							kItemEquips.Current.Value.vSaveItem.count = 0;
 						}
 					}
 				}

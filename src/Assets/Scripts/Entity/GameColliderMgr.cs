@@ -493,26 +493,26 @@ public class E_GameColliderMgr : Entity
 
 	private void removeRegistryCollider(Entity _entity)
 	{
-		Map<ulong, Entity> kEntity = vRegistryColliderEntities.get(_entity.identity);
-		if(null == kEntity) return;
+		Map<ulong, Entity> kRegistry = vRegistryColliderEntities.get(_entity.identity);
+		if(null == kRegistry) return;
 
-		Dictionary<ulong, Entity>.Enumerator kMap = kEntity.enumerator;
-		while(kMap.MoveNext())
+		Dictionary<ulong, Entity>.Enumerator kOthers = kRegistry.enumerator;
+		while(kOthers.MoveNext())
 		{
-			Collider.outCollider(_entity, kMap.Current.Value);
+			Collider.outCollider(_entity, kOthers.Current.Value);
 
-			Map<ulong, Entity> kOther = vRegistryColliderEntities.get(kMap.Current.Value.identity);
+			Map<ulong, Entity> kOther = vRegistryColliderEntities.get(kOthers.Current.Value.identity);
 			if(null == kOther) continue;
 
 			kOther.remove(_entity.identity);
 			if(kOther.count == 0)
 			{
 				onPushColliderContain(kOther);
-				vRegistryColliderEntities.remove(kMap.Current.Value.identity);
+				vRegistryColliderEntities.remove(kOthers.Current.Value.identity);
 			}
 		}
 
-		onPushColliderContain(kEntity);
+		onPushColliderContain(kRegistry);
 		vRegistryColliderEntities.remove(_entity.identity);
 	}
 

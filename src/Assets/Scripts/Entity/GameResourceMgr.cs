@@ -226,22 +226,22 @@ public class E_GameResourceMgr : Entity
 
 	private void allRemoveEntities()
 	{
-		Dictionary<string, Map<string, Vector<Entity>>>.Enumerator kT1 = vEntities.vContainPtr.GetEnumerator();
+		Dictionary<string, Map<string, Vector<Entity>>>.Enumerator kCategories = vEntities.vContainPtr.GetEnumerator();
 
-		while (kT1.MoveNext())
+		while (kCategories.MoveNext())
 		{
-			Dictionary<string, Vector<Entity>>.Enumerator kT2 = kT1.Current.Value.vContainPtr.GetEnumerator();
+			Dictionary<string, Vector<Entity>>.Enumerator kCodes = kCategories.Current.Value.vContainPtr.GetEnumerator();
 
-			while (kT2.MoveNext())
+			while (kCodes.MoveNext())
 			{
-				List<Entity>.Enumerator kT3 = kT2.Current.Value.vContainPtr.GetEnumerator();
+				List<Entity>.Enumerator kEntities = kCodes.Current.Value.vContainPtr.GetEnumerator();
 
-				while (kT3.MoveNext())
+				while (kEntities.MoveNext())
 				{
-					if(null == kT3.Current) continue;
+					if(null == kEntities.Current) continue;
 
-					kT3.Current.Dispose();
-					GameObject.Destroy(kT3.Current.gameObject);
+					kEntities.Current.Dispose();
+					GameObject.Destroy(kEntities.Current.gameObject);
 				}
 			}
 		}
@@ -346,7 +346,7 @@ public class E_GameResourceMgr : Entity
 		return vMap.get(_code);
 	}
 
-	public void push(string _category, string _code, Sprite _animator)
+	public void push(string _category, string _code, Sprite _sprite)
 	{
 		Map<string, Sprite> vMap = vSprites.get(_category);
 
@@ -355,13 +355,13 @@ public class E_GameResourceMgr : Entity
 			vMap = vSprites.push(_category, new Map<string, Sprite>());
 		}
 
-		Sprite vAnimator = vMap.get(_code);
+		Sprite kSprite = vMap.get(_code);
 
-		if (null == vAnimator)
+		if (null == kSprite)
 		{
-			pushReady(_animator);
+			pushReady(_sprite);
 
-			vAnimator = vMap.push(_code, _animator);
+			kSprite = vMap.push(_code, _sprite);
 		}
 	}
 
@@ -391,10 +391,10 @@ public class E_GameResourceMgr : Entity
 
 	private Vector<Sprite>										vReadySprites	= new Vector<Sprite>();
 
-	public void pushReady(SpineSkeleton _skeletondataasset)
+	public void pushReady(SpineSkeleton _spineSkeleton)
 	{
-		if(null ==_skeletondataasset) return;
-		vReadySpines.push(_skeletondataasset);
+		if(null ==_spineSkeleton) return;
+		vReadySpines.push(_spineSkeleton);
 	}
 
 	public IEnumerator loadSpine()
@@ -455,19 +455,19 @@ public class E_GameResourceMgr : Entity
 		yield return null;
 	}
 
-	public void pushReady(Sprite _animator)
+	public void pushReady(Sprite _sprite)
 	{
-		vReadySprites.push(_animator);
+		vReadySprites.push(_sprite);
 	}
 
 	public IEnumerator loadSprites()
 	{
-		Sprite kAnimators = vReadySprites.frontPop();
-		while (null != kAnimators || 0 != vReadySprites.count)
+		Sprite kSprite = vReadySprites.frontPop();
+		while (null != kSprite || 0 != vReadySprites.count)
 		{
-			vSpriteRenderer.sprite = kAnimators;
+			vSpriteRenderer.sprite = kSprite;
 
-			kAnimators = vReadySprites.frontPop();
+			kSprite = vReadySprites.frontPop();
 
 			yield return null;
 		}
