@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's object model (Object, GameObject, Component, Behaviour,
 // MonoBehaviour, Transform). Plain: just enough for the game's scripts to run in a .NET process.
-// Written from the game's callers; not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace XN
 {
-    // The PrimaryFramework name of the same singleton: one instance per T.
+    // The same singleton under the XN namespace: one instance per T.
     public class SingletonObject<T> : global::SingletonObject<T> where T : MonoBehaviour
     {
     }
