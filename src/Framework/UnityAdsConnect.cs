@@ -1,4 +1,4 @@
-using UnityAds;
+using UnityEngine.Advertisements;
 
 // The game's Unity Ads wrapper: a rewarded video per zone, its end told to a listener as eResult.
 public class UnityAdsConnect
@@ -19,7 +19,7 @@ public class UnityAdsConnect
     //-------------------------------------------------------------------
     public static void onInitalize()
     {
-        UnityAdsPlayer.Initialize();
+        Advertisement.Initialize();
     }
 
     //-------------------------------------------------------------------
@@ -37,13 +37,13 @@ public class UnityAdsConnect
         //-------------------------------------------------------------------
         public bool isReady
         {
-            get { return UnityAdsPlayer.IsReady(vZoneID); }
+            get { return Advertisement.IsReady(vZoneID); }
         }
 
         //-------------------------------------------------------------------
         public void onShow(IUnityAdsEvent _listener)
         {
-            UnityAdsPlayer.Show(vZoneID, (ShowResult _result) => onFinish(_listener, _result));
+            Advertisement.Show(vZoneID, (ShowResult _result) => onFinish(_listener, _result));
         }
 
         //-------------------------------------------------------------------

@@ -1,7 +1,7 @@
 // Stand-in for the Unity Ads plug-in: once started every zone has an ad ready, and a shown ad finishes at once.
 using System;
 
-namespace UnityAds
+namespace UnityEngine.Advertisements
 {
     public enum ShowResult
     {
@@ -10,7 +10,7 @@ namespace UnityAds
         Failed,
     }
 
-    public static class UnityAdsPlayer
+    public static class Advertisement
     {
         private static bool gIsStarted = false;
 
