@@ -39,7 +39,6 @@ namespace UnityEngine
         public float z;
 
         public Vector3(float _x, float _y, float _z) { x = _x; y = _y; z = _z; }
-        public Vector3(float _x, float _y) { x = _x; y = _y; z = 0f; }
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
@@ -69,7 +68,6 @@ namespace UnityEngine
         public float r, g, b, a;
 
         public Color(float _r, float _g, float _b, float _a) { r = _r; g = _g; b = _b; a = _a; }
-        public Color(float _r, float _g, float _b) : this(_r, _g, _b, 1f) { }
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }

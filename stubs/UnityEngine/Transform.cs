@@ -41,8 +41,6 @@ namespace UnityEngine
 
         public Transform GetChild(int _index) { return vChildren[_index]; }
 
-        public Vector3 TransformPoint(Vector3 _point) { return position + _point; }
-
         public Vector3 InverseTransformPoint(Vector3 _point) { return _point - position; }
 
     }
