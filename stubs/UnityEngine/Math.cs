@@ -108,6 +108,7 @@ namespace UnityEngine
     //-------------------------------------------------------------------
     public static class Mathf
     {
+        public const float Deg2Rad = (float)(Math.PI / 180.0);
         public static int RoundToInt(float _value) { return (int)Math.Round(_value, MidpointRounding.ToEven); }
         public static int FloorToInt(float _value) { return (int)Math.Floor(_value); }
         public static float Abs(float _value) { return Math.Abs(_value); }

@@ -348,12 +348,12 @@ public class E_Stage : Entity , ProtocolPool.IProtocol , IDataInfomation
 	//! 블록 빛 시그널
 	public float blockIntensityBlinkValue
 	{
-		get { return 1 + Mathf.Sin( 0.017453292f * vBlockIntensityValue * 2 ) * 0.5f; }
+		get { return 1 + Mathf.Sin( Mathf.Deg2Rad * vBlockIntensityValue * 2 ) * 0.5f; }
 	}
 	//! 블록 빛 시그널
 	public float blockIntensityValue
 	{
-		get { return 1 + Mathf.Sin( 0.017453292f * vBlockIntensityValue ) * 0.5f; }
+		get { return 1 + Mathf.Sin( Mathf.Deg2Rad * vBlockIntensityValue ) * 0.5f; }
 	}
 	//! 블록 빛 시그널
 	private void onUpdateBlockIntensity()

@@ -21,10 +21,6 @@ using Random = UnityEngine.Random;
 //=========================================================
 public class E_StageMgr : Entity , IDataInfomation
 {
-    public class sFunction
-    {
-
-    }
 
 
 	public static E_StageMgr gStageMgr =null;
