@@ -39,7 +39,7 @@ public class SpriteContainHScroll2D : MonoBehaviour
         vScreenConner = NGUITools.getWorldCorners(SingletonObject<LayerMgr>.instance.p_WorldCamera);
         
         Vector3 vPostion = Vector3.zero;
-        SpriteRenderer v = null;
+        SpriteRenderer kPrevSprite = null;
         // 移动方向
         if (vDirection.x > 0)
         {
@@ -48,28 +48,28 @@ public class SpriteContainHScroll2D : MonoBehaviour
         for (int i = 0; i < vRendererContain.Length; ++ i)
         {
 
-            SpriteRenderer _sprite = vRendererContain[i];
-            if(null == v)
+            SpriteRenderer kSprite = vRendererContain[i];
+            if(null == kPrevSprite)
             {
-                _sprite.transform.localPosition = vPostion + vScreenOffset;
+                kSprite.transform.localPosition = vPostion + vScreenOffset;
             }
             else
             {
-                onConnectTail(v, _sprite);
+                onConnectTail(kPrevSprite, kSprite);
             }
 
-            Vector3[] aConner = getWorldConner(_sprite);
+            Vector3[] aConner = getWorldConner(kSprite);
             if(isInScreen(aConner))
             {
-                _sprite.gameObject.SetActive(true);
-                vViewContain.push(_sprite);
+                kSprite.gameObject.SetActive(true);
+                vViewContain.push(kSprite);
             }
             else
             {
-                _sprite.gameObject.SetActive(false);
-                vHideContain.push(_sprite);
+                kSprite.gameObject.SetActive(false);
+                vHideContain.push(kSprite);
             }
-            v = _sprite;
+            kPrevSprite = kSprite;
         }
 
         vIsInit = true;
@@ -111,11 +111,11 @@ public class SpriteContainHScroll2D : MonoBehaviour
         
         float fMove = vPower * vDirection.x * _deltaTime;
 
-        SpriteRenderer v = null;
+        SpriteRenderer kPrevSprite = null;
         SpriteRenderer vSpriteRenderer = vViewContain.frontPop();
         while(null != vSpriteRenderer)
         {
-            if (null == v)
+            if (null == kPrevSprite)
             {
                 Vector3 vPostion = vSpriteRenderer.transform.localPosition;
                 vPostion.x += fMove;
@@ -124,7 +124,7 @@ public class SpriteContainHScroll2D : MonoBehaviour
             }
             else
             {
-                onConnectTail(v, vSpriteRenderer);
+                onConnectTail(kPrevSprite, vSpriteRenderer);
             }
 
             // 判断是否在显示区域
@@ -140,14 +140,14 @@ public class SpriteContainHScroll2D : MonoBehaviour
                 vHideContain.push(vSpriteRenderer);
             }
 
-            v = vSpriteRenderer;
+            kPrevSprite = vSpriteRenderer;
             vSpriteRenderer = vViewContain.frontPop();
         }
 
         vSpriteRenderer = vHideContain.frontPop();
         while (null != vSpriteRenderer)
         {
-            if (null == v)
+            if (null == kPrevSprite)
             {
                 Vector3 vPostion = vSpriteRenderer.transform.localPosition;
                 vPostion.x += fMove;
@@ -155,7 +155,7 @@ public class SpriteContainHScroll2D : MonoBehaviour
             }
             else
             {
-                onConnectTail(v, vSpriteRenderer);
+                onConnectTail(kPrevSprite, vSpriteRenderer);
             }
 
             // 判断是否在显示区域
@@ -173,7 +173,7 @@ public class SpriteContainHScroll2D : MonoBehaviour
                 break;
             }
 
-            v = vSpriteRenderer;
+            kPrevSprite = vSpriteRenderer;
             vSpriteRenderer = vHideContain.frontPop();
         }
 
@@ -183,16 +183,16 @@ public class SpriteContainHScroll2D : MonoBehaviour
 
     private Vector3[] getWorldConner(UnityEngine.SpriteRenderer _sprite)
     {
-        Bounds _di = @global.sFunction.getSprite(_sprite.gameObject);
-        Vector3 _min = _di.max;
-        Vector3 _max = _di.min;
-        _min.z = Mathf.Lerp(_max.z, _min.z, 0.5f);
-        _max.z = _min.z;
+        Bounds kBounds = @global.sFunction.getSprite(_sprite.gameObject);
+        Vector3 kMax = kBounds.max;
+        Vector3 kMin = kBounds.min;
+        kMax.z = Mathf.Lerp(kMin.z, kMax.z, 0.5f);
+        kMin.z = kMax.z;
         Vector3[] results = new Vector3[4];
-        results[0] = _max;
-        results[1] = new Vector3(_max.x, _min.y, _min.z);
-        results[2] = _min;
-        results[3] = new Vector3(_min.x, _max.y, _min.z);
+        results[0] = kMin;
+        results[1] = new Vector3(kMin.x, kMax.y, kMax.z);
+        results[2] = kMax;
+        results[3] = new Vector3(kMax.x, kMin.y, kMax.z);
         return results;
     }
 

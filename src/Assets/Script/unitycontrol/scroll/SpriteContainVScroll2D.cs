@@ -90,66 +90,66 @@ public class SpriteContainVScroll2D : MonoBehaviour
 
         vHideContain.push(vRendererContain);
         float fDeltaMove = vDirection.y;
-        SpriteRenderer v = null;
+        SpriteRenderer kSprite = null;
 
-        SpriteRenderer _sprite = vHideContain.frontPop();
-        _sprite.transform.position = vPostion;
-        _sprite.enabled = true;
+        SpriteRenderer kPrevSprite = vHideContain.frontPop();
+        kPrevSprite.transform.position = vPostion;
+        kPrevSprite.enabled = true;
 
         if(null != vMapConnect)
         {
-            vMapConnect.hideToView(null, _sprite, this, fDeltaMove);
+            vMapConnect.hideToView(null, kPrevSprite, this, fDeltaMove);
         }
 
-        vViewContain.push(_sprite);
+        vViewContain.push(kPrevSprite);
 
-        if (null != _sprite)
+        if (null != kPrevSprite)
         {
-            v = vHideContain.frontPop();
-            while (null != v)
+            kSprite = vHideContain.frontPop();
+            while (null != kSprite)
             {
-                v.enabled = true;
+                kSprite.enabled = true;
 
                 if (null != vMapConnect)
                 {
-                    vMapConnect.hideToView(_sprite, v, this, fDeltaMove);
+                    vMapConnect.hideToView(kPrevSprite, kSprite, this, fDeltaMove);
                 }
 
-                onConnectTail(_sprite, v, fDeltaMove);
+                onConnectTail(kPrevSprite, kSprite, fDeltaMove);
                 
-                getWorldConner(v, ref vSpriteConner);
+                getWorldConner(kSprite, ref vSpriteConner);
                 if (isInScreen(vSpriteConner))
                 {
                     if(fDeltaMove > 0)
-                        vViewContain.push(v);
+                        vViewContain.push(kSprite);
                     else
-                        vViewContain.push(0, v);
+                        vViewContain.push(0, kSprite);
                 }
                 else
                 {
                     bool bSet = true;
                     if (null != vMapConnect)
                     {
-                        bSet = vMapConnect.viewToHide(_sprite, v, this, fDeltaMove);
+                        bSet = vMapConnect.viewToHide(kPrevSprite, kSprite, this, fDeltaMove);
                     }
                     if (!bSet)
                     {
                         if (fDeltaMove > 0)
-                            vViewContain.push(v);
+                            vViewContain.push(kSprite);
                         else
-                            vViewContain.push(0, v);
+                            vViewContain.push(0, kSprite);
                         
                     }
                     else
                     {
-                        v.enabled = false;
-                        v.sprite = null;
-                        vHideContain.push(v);
+                        kSprite.enabled = false;
+                        kSprite.sprite = null;
+                        vHideContain.push(kSprite);
                     }
                     break;
                 }
-                _sprite = v;
-                v = vHideContain.frontPop();
+                kPrevSprite = kSprite;
+                kSprite = vHideContain.frontPop();
             }
         }
 
@@ -173,65 +173,65 @@ public class SpriteContainVScroll2D : MonoBehaviour
 
         vHideContain.push(vRendererContain);
         float fDeltaMove = vDirection.y;
-        SpriteRenderer v = null;
+        SpriteRenderer kSprite = null;
         
-        SpriteRenderer _sprite = vHideContain.frontPop();
-        _sprite.enabled = true;
+        SpriteRenderer kPrevSprite = vHideContain.frontPop();
+        kPrevSprite.enabled = true;
         if (null != vMapConnect)
         {
-            vMapConnect.hideToView(null, _sprite, this, fDeltaMove);
+            vMapConnect.hideToView(null, kPrevSprite, this, fDeltaMove);
         }
 
-        onConnectTail(_sprite, vOffset, fDeltaMove);
+        onConnectTail(kPrevSprite, vOffset, fDeltaMove);
 
-        vViewContain.push(_sprite);
+        vViewContain.push(kPrevSprite);
 
-        if (null != _sprite)
+        if (null != kPrevSprite)
         {
-            v = vHideContain.frontPop();
-            while (null != v)
+            kSprite = vHideContain.frontPop();
+            while (null != kSprite)
             {
-                v.enabled = true;
+                kSprite.enabled = true;
 
                 if (null != vMapConnect)
                 {
-                    vMapConnect.hideToView(_sprite, v, this, fDeltaMove);
+                    vMapConnect.hideToView(kPrevSprite, kSprite, this, fDeltaMove);
                 }
 
-                onConnectTail(_sprite, v, fDeltaMove);
+                onConnectTail(kPrevSprite, kSprite, fDeltaMove);
 
-                getWorldConner(v, ref vSpriteConner);
+                getWorldConner(kSprite, ref vSpriteConner);
                 if (isInScreen(vSpriteConner))
                 {
                     if (fDeltaMove > 0)
-                        vViewContain.push(v);
+                        vViewContain.push(kSprite);
                     else
-                        vViewContain.push(0, v);
+                        vViewContain.push(0, kSprite);
                 }
                 else
                 {
                     bool bSet = true;
                     if (null != vMapConnect)
                     {
-                        bSet = vMapConnect.viewToHide(_sprite, v, this, fDeltaMove);
+                        bSet = vMapConnect.viewToHide(kPrevSprite, kSprite, this, fDeltaMove);
                     }
                     if (!bSet)
                     {
                         if (fDeltaMove > 0)
-                            vViewContain.push(v);
+                            vViewContain.push(kSprite);
                         else
-                            vViewContain.push(0, v);
+                            vViewContain.push(0, kSprite);
                     }
                     else
                     {
-                        v.enabled = false;
-                        v.sprite = null;
-                        vHideContain.push(v);
+                        kSprite.enabled = false;
+                        kSprite.sprite = null;
+                        vHideContain.push(kSprite);
                     }
                     break;
                 }
-                _sprite = v;
-                v = vHideContain.frontPop();
+                kPrevSprite = kSprite;
+                kSprite = vHideContain.frontPop();
             }
         }
 
@@ -313,169 +313,169 @@ public class SpriteContainVScroll2D : MonoBehaviour
 
         vMapMove += fMove;
 
-        SpriteRenderer v = null;
-        SpriteRenderer _sprite = null;
+        SpriteRenderer kPrevSprite = null;
+        SpriteRenderer kSprite = null;
         if (fMove > 0)
         {
             int nCount = vViewContain.count;
-            _sprite = vViewContain.frontPop();
+            kSprite = vViewContain.frontPop();
             while (nCount-- > 0)
             {
-                Vector3 vPostion = _sprite.transform.localPosition;
+                Vector3 vPostion = kSprite.transform.localPosition;
                 vPostion.y += fMove;
-                _sprite.transform.localPosition = vPostion;
+                kSprite.transform.localPosition = vPostion;
 
-                getWorldConner(_sprite, ref vSpriteConner);
+                getWorldConner(kSprite, ref vSpriteConner);
                 if (isInScreen(vSpriteConner))
                 {
-                    vViewContain.push(_sprite);
+                    vViewContain.push(kSprite);
                 }
                 else
                 {
                     bool bSet = true;
                     if (null != vMapConnect)
                     {
-                        bSet = vMapConnect.viewToHide(v, _sprite, this, fMove);
+                        bSet = vMapConnect.viewToHide(kPrevSprite, kSprite, this, fMove);
                     }
 
                     if(!bSet)
                     {
-                        vViewContain.push(_sprite);
+                        vViewContain.push(kSprite);
                     }
                     else
                     {
-                        _sprite.enabled = false;
-                        _sprite.sprite = null;
-                        vHideContain.push(_sprite);
+                        kSprite.enabled = false;
+                        kSprite.sprite = null;
+                        vHideContain.push(kSprite);
                     }
                 }
 
-                v = _sprite;
-                _sprite = vViewContain.frontPop();
+                kPrevSprite = kSprite;
+                kSprite = vViewContain.frontPop();
             }
 
-            if(null != _sprite)
-                vViewContain.push(0, _sprite);
+            if(null != kSprite)
+                vViewContain.push(0, kSprite);
         }
         else
         {
             int nCount = vViewContain.count;
-            _sprite = vViewContain.backPop();
+            kSprite = vViewContain.backPop();
             while (nCount-- > 0)
             {
-                Vector3 vPostion = _sprite.transform.localPosition;
+                Vector3 vPostion = kSprite.transform.localPosition;
                 vPostion.y += fMove;
-                _sprite.transform.localPosition = vPostion;
+                kSprite.transform.localPosition = vPostion;
 
-                getWorldConner(_sprite, ref vSpriteConner);
+                getWorldConner(kSprite, ref vSpriteConner);
                 if (isInScreen(vSpriteConner))
                 {
-                    vViewContain.push(0, _sprite);
+                    vViewContain.push(0, kSprite);
                 }
                 else
                 {
                     bool bSet = true;
                     if (null != vMapConnect)
                     {
-                        bSet = vMapConnect.viewToHide(v, _sprite, this, fMove);
+                        bSet = vMapConnect.viewToHide(kPrevSprite, kSprite, this, fMove);
                     }
                     if(!bSet)
                     {
-                        vViewContain.push(0, _sprite);
+                        vViewContain.push(0, kSprite);
                     }
                     else
                     {
-                        _sprite.enabled = false;
-                        _sprite.sprite = null;
-                        vHideContain.push(_sprite);
+                        kSprite.enabled = false;
+                        kSprite.sprite = null;
+                        vHideContain.push(kSprite);
                     }
                 }
 
-                v = _sprite;
-                _sprite = vViewContain.backPop();
+                kPrevSprite = kSprite;
+                kSprite = vViewContain.backPop();
             }
 
-            if(null != _sprite)
-                vViewContain.push(_sprite);
+            if(null != kSprite)
+                vViewContain.push(kSprite);
         }
 
-        if (null != v)
+        if (null != kPrevSprite)
         {
-            _sprite = vHideContain.frontPop();
-            while (null != _sprite)
+            kSprite = vHideContain.frontPop();
+            while (null != kSprite)
             {
-                _sprite.enabled = true;
+                kSprite.enabled = true;
 
                 bool bSet = true; ;
 
                 if (null != vMapConnect)
                 {
-                    bSet = vMapConnect.hideToView(v, _sprite, this, fMove);
+                    bSet = vMapConnect.hideToView(kPrevSprite, kSprite, this, fMove);
                 }
 
-                onConnectTail(v, _sprite, fMove);
+                onConnectTail(kPrevSprite, kSprite, fMove);
 
-                getWorldConner(_sprite, ref vSpriteConner);
+                getWorldConner(kSprite, ref vSpriteConner);
                 if(bSet && isInScreen(vSpriteConner))
                 {
                     if (fMove > 0)
-                        vViewContain.push(_sprite);
+                        vViewContain.push(kSprite);
                     else
-                        vViewContain.push(0, _sprite);
+                        vViewContain.push(0, kSprite);
                 }
                 else
                 {
                     bSet = true;
                     if (null != vMapConnect)
                     {
-                        bSet = vMapConnect.viewToHide(v, _sprite, this, fMove);
+                        bSet = vMapConnect.viewToHide(kPrevSprite, kSprite, this, fMove);
                     }
 
                     if (!bSet)
                     {
                         if (fMove > 0)
-                            vViewContain.push(_sprite);
+                            vViewContain.push(kSprite);
                         else
-                            vViewContain.push(0, _sprite);
+                            vViewContain.push(0, kSprite);
                     }
                     else
                     {
-                        _sprite.enabled = false;
-                        _sprite.sprite = null;
-                        vHideContain.push(0, _sprite);
+                        kSprite.enabled = false;
+                        kSprite.sprite = null;
+                        vHideContain.push(0, kSprite);
                     }
                     break;
                 }
-                v = _sprite;
-                _sprite = vHideContain.frontPop();
+                kPrevSprite = kSprite;
+                kSprite = vHideContain.frontPop();
             }
         }
     }
     private Vector3[] getWorldConner(UnityEngine.SpriteRenderer _sprite)
     {
-        Bounds _di = @global.sFunction.getSprite(_sprite);
-        Vector3 _min = _di.max;
-        Vector3 _max = _di.min;
-        _min.z = Mathf.Lerp(_max.z, _min.z, 0.5f);
-        _max.z = _min.z;
+        Bounds kBounds = @global.sFunction.getSprite(_sprite);
+        Vector3 kMax = kBounds.max;
+        Vector3 kMin = kBounds.min;
+        kMax.z = Mathf.Lerp(kMin.z, kMax.z, 0.5f);
+        kMin.z = kMax.z;
         Vector3[] results = new Vector3[4];
-        results[0] = _max;
-        results[1] = new Vector3(_max.x, _min.y, _min.z);
-        results[2] = _min;
-        results[3] = new Vector3(_min.x, _max.y, _min.z);
+        results[0] = kMin;
+        results[1] = new Vector3(kMin.x, kMax.y, kMax.z);
+        results[2] = kMax;
+        results[3] = new Vector3(kMax.x, kMin.y, kMax.z);
         return results;
     }
     private void getWorldConner(UnityEngine.SpriteRenderer _sprite, ref Vector3[] _array)
     {
-        Bounds _di = @global.sFunction.getSprite(_sprite);
-        Vector3 _min = _di.max;
-        Vector3 _max = _di.min;
-        _min.z = Mathf.Lerp(_max.z, _min.z, 0.5f);
-        _max.z = _min.z;
-        _array[0] = _max;
-        _array[1] = new Vector3(_max.x, _min.y, _min.z);
-        _array[2] = _min;
-        _array[3] = new Vector3(_min.x, _max.y, _min.z);
+        Bounds kBounds = @global.sFunction.getSprite(_sprite);
+        Vector3 kMax = kBounds.max;
+        Vector3 kMin = kBounds.min;
+        kMax.z = Mathf.Lerp(kMin.z, kMax.z, 0.5f);
+        kMin.z = kMax.z;
+        _array[0] = kMin;
+        _array[1] = new Vector3(kMin.x, kMax.y, kMax.z);
+        _array[2] = kMax;
+        _array[3] = new Vector3(kMax.x, kMin.y, kMax.z);
     }
 
     /// <summary>
