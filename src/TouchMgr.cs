@@ -616,11 +616,7 @@ public partial class TouchMgr : SingletonObject<TouchMgr>
     {
         get
         {
-            bool isTouch_ = false;
-
-            isTouch_ = Input.touchCount != 0;
-
-            return isTouch_;
+            return Input.touchCount != 0;
         }
     }
 }
@@ -729,7 +725,7 @@ public partial class TouchMgr : SingletonObject<TouchMgr>
                         }
                         DepthEntry item = new DepthEntry();
                         item.depth = NGUITools.CalculateRaycastDepth(hitObject);
-                        if (item.depth != 2147483647)
+                        if (item.depth != int.MaxValue)
                         {
                             item.hit = hitInfos_[j];
                             item.go = hitInfos_[j].collider.gameObject;
@@ -830,7 +826,7 @@ public partial class TouchMgr : SingletonObject<TouchMgr>
                             }
                             depthEntry.depth = NGUITools.CalculateRaycastDepth(hitObject);
                             depthEntry.hit.point = vector;
-                            if (depthEntry.depth != 2147483647)
+                            if (depthEntry.depth != int.MaxValue)
                             {
                                 depthEntry.go = hitObject;
                                 mHits.Add(depthEntry);

@@ -130,7 +130,7 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
     public List<EventDelegate> vTouchInContain = new List<EventDelegate>();
     public List<EventDelegate> vTouchOnContain = new List<EventDelegate>();
     public List<EventDelegate> vTouchOutContain = new List<EventDelegate>();
-    public static bool isTouch { get { bool isT = false; isT = Input.touchCount == 0 ? false : true; return isT; } }
+    public static bool isTouch { get { return Input.touchCount == 0 ? false : true; } }
 
     public void Awake() {
         init();
@@ -538,13 +538,13 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
                             if (rect != null && rect.finalAlpha < 0.001f) continue;
                         }
 
-                        DepthEntry drag = default(DepthEntry);
-                        drag.depth = NGUITools.CalculateRaycastDepth(go);
-                        if (drag.depth != int.MaxValue)
+                        DepthEntry entry = default(DepthEntry);
+                        entry.depth = NGUITools.CalculateRaycastDepth(go);
+                        if (entry.depth != int.MaxValue)
                         {
-                            drag.hit = hit[n];
-                            drag.go = hit[n].collider.gameObject;
-                            depth.Add(drag);
+                            entry.hit = hit[n];
+                            entry.go = hit[n].collider.gameObject;
+                            depth.Add(entry);
                         }
                     }
 
@@ -605,7 +605,7 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
                     int count = Physics2D.OverlapPointNonAlloc(point, gCollider2Ds, mask);
                     Collider2D[] cols = gCollider2Ds;
                     BetterList<DepthEntry> depth = new BetterList<DepthEntry>();
-                    DepthEntry drag = default(DepthEntry);
+                    DepthEntry entry = default(DepthEntry);
                     if (cols.Length > 1)
                     {
                         for ( int n = 0; n < count; n++)
@@ -624,12 +624,12 @@ public class TouchEvent : MonoBehaviour, IUnityBehaviour
                                 if (rect != null && rect.finalAlpha < 0.001f) continue;
                             }
 
-                            drag.depth = NGUITools.CalculateRaycastDepth(go);
-                            drag.hit.point = point;
-                            if (drag.depth != int.MaxValue)
+                            entry.depth = NGUITools.CalculateRaycastDepth(go);
+                            entry.hit.point = point;
+                            if (entry.depth != int.MaxValue)
                             {
-                                drag.go = go;
-                                depth.Add(drag);
+                                entry.go = go;
+                                depth.Add(entry);
                             }
                         }
 
