@@ -76,7 +76,6 @@ public class ResourcePlayReady : MonoBehaviour, IUnityBehaviour
 
 		string lAnimatorName = vAnimatorNameContain[vPlayAnimatorIndex];
 
-		int lAnimatorHash = Animator.StringToHash(string.Format("Base Layer.{0}", lAnimatorName));
 		vAnimator.Play(lAnimatorName);
 
 		vPlayAnimatorIndex++;

@@ -124,7 +124,6 @@ public class TiledMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 		lBounds = new Bounds();
 		@global.sFunction.getBoundsEncapsulate(vTiledRoot, ref lBounds);
 
-		Vector3 lScreenCenter = lBounds.center;
 		Vector3 lMapCenter = vCamera.transform.InverseTransformPoint(lBounds.center);
 		onMoveScrollMap(new Vector3(-lMapCenter.x, 0.0f, 0.0f));
 		onMoveScrollMap(new Vector3(0.0f, -lMapCenter.y, 0.0f));
@@ -218,7 +217,6 @@ public class TiledMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 		{
 			Vector3 lCheckPoint = vMapConner[i] + _deltaMove;
 			vMapDumpConner[i] = lCheckPoint;
-			Vector3 lScreenPoint = vScreenConner[i];
 			if (utillity.sFunction.isInRect2D(vScreenConner, lCheckPoint)) { lInsideConner++; }
 			switch (i)
 			{

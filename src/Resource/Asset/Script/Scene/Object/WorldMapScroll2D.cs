@@ -222,7 +222,6 @@ public class WorldMapScroll2D : MonoBehaviour, IUnityBehaviour, ITouchEvent
 		{
 			Vector3 lCheckPoint = vMapConner[i] + _deltaMove;
 			vMapDumpConner[i] = lCheckPoint;
-			Vector3 lScreenPoint = vScreenConner[i];
 			if (utillity.sFunction.isInRect2D(vScreenConner, lCheckPoint)) { lInsideConner++; }
 			switch (i)
 			{
