@@ -28,7 +28,7 @@ public class InstallObject : MonoBehaviour, IUnityBehaviour, IUnitySystem
     public void Awake()
     {
         Application.targetFrameRate = 60;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Application.backgroundLoadingPriority = ThreadPriority.Low;
 
         //fps

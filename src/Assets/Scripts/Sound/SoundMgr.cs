@@ -98,9 +98,9 @@ public class SoundMgr : SingletonObject<SoundMgr>
      * 把该音源存入音频池
      * @clip    音源
      * */
-    public void pushAudioClip(string _audioclip,AudioClip _audioClip)
+    public void pushAudioClip(string _clipName,AudioClip _audioClip)
     {
-        this.vAudioContain.push(_audioclip,_audioClip);
+        this.vAudioContain.push(_clipName,_audioClip);
     }
     public AudioClip loadAudioClip(string _audioclip)
     {

@@ -215,13 +215,13 @@ public class ClassObjectPool : SingletonObject<ClassObjectPool>
         while (true)
         {
             bool kRet = true;
-            var enumerator = vClassObjects.vContainPtr.GetEnumerator();
-            while (enumerator.MoveNext())
+            var kElement = vClassObjects.vContainPtr.GetEnumerator();
+            while (kElement.MoveNext())
             {
-                bool b = enumerator.Current.Value.push();
-                if (b == false)
+                bool kFull = kElement.Current.Value.push();
+                if (kFull == false)
                 {
-                    kRet = b;
+                    kRet = kFull;
                 }
             }
             if (kRet)
