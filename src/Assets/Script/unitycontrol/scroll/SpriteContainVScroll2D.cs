@@ -252,10 +252,7 @@ public class SpriteContainVScroll2D : MonoBehaviour
         getWorldConner(_target, ref vSpriteConner);
         getWorldConner(_tail, ref vTailConner);
         Vector3[] aTaraget = vSpriteConner;
-        Vector3[] aTail = vTailConner;
-        Bounds vTargetRendererBounds = _target.bounds;
         Bounds vTailRendererBounds = _tail.bounds;
-        Vector3 vTargetCheckPointDistance = vTargetRendererBounds.center - vTargetPostion;
         Vector3 vTailCheckPointDistance = vTailRendererBounds.center - vTargetPostion;
         float vY = vTailCheckPointDistance.y;
         if (_deltaMove > 0)
@@ -279,7 +276,6 @@ public class SpriteContainVScroll2D : MonoBehaviour
         Vector3 vTailPostion = this.transform.position + _offset;
         // tail连接
         getWorldConner(_tail, ref vTailConner);
-        Vector3[] aTail = vTailConner;
 
         Bounds vTailRendererBounds = _tail.bounds;
         Vector3 vTailCheckPointDistance = vTailRendererBounds.center - _tail.transform.position;
