@@ -45,7 +45,7 @@ public class AssetsMgr : SingletonObject<AssetsMgr>
         for (int i = 0; i < gLoadPerFrame && vLoadQueue.count > 0; ++i)
         {
             string[] kLoad = vLoadQueue.frontPop();
-            Object kAsset = kLoad[1] == "sprite" ? Resources.Load<Sprite>(kLoad[0]) : (Object)Resources.Load<GameObject>(kLoad[0]);
+            Object kAsset = kLoad[1] == "sprite" ? Resources.Load<Sprite>(kLoad[0]) : Resources.Load<GameObject>(kLoad[0]);
             if (kAsset != null)
             {
                 vAssets.push(kLoad[0], kAsset);

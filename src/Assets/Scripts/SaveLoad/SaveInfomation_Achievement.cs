@@ -65,17 +65,17 @@ public partial class SaveInfomation : GameData
         {
             switch((staticDefine.achievement)vIdx)
             {
-                case staticDefine.achievement.HIGH_COMBO:             return (float)highCombo >= _achievements.value1;
-                case staticDefine.achievement.HIGH_HITCOUNT:          return (float)highCombo >= _achievements.value1;
-                case staticDefine.achievement.HIGH_CONTINUOUSCOUNT:   return (float)highCombo >= _achievements.value1;
+                case staticDefine.achievement.HIGH_COMBO:             return highCombo >= _achievements.value1;
+                case staticDefine.achievement.HIGH_HITCOUNT:          return highCombo >= _achievements.value1;
+                case staticDefine.achievement.HIGH_CONTINUOUSCOUNT:   return highCombo >= _achievements.value1;
                 case staticDefine.achievement.HIGH_ATTACKPOWER:       return highPlayTime >= _achievements.value1; 
                 case staticDefine.achievement.HIGH_COMBOPOWER:        return highPlayTime >= _achievements.value1;
-                case staticDefine.achievement.BUGROUP:                return (float)countStrengthen >= _achievements.value1;
-                case staticDefine.achievement.BUGROUP2:               return (float)haveGold >= _achievements.value1;
-                case staticDefine.achievement.BUGROUP3:               return (float)countPaymentInApp >= _achievements.value1;
-                case staticDefine.achievement.BUGROUP4:               return (float)useGold >= _achievements.value1;
+                case staticDefine.achievement.BUGROUP:                return countStrengthen >= _achievements.value1;
+                case staticDefine.achievement.BUGROUP2:               return haveGold >= _achievements.value1;
+                case staticDefine.achievement.BUGROUP3:               return countPaymentInApp >= _achievements.value1;
+                case staticDefine.achievement.BUGROUP4:               return useGold >= _achievements.value1;
                 case staticDefine.achievement.BUGROUP5:               return units.Count >= _achievements.value1;
-                case staticDefine.achievement.PAYMENTSHOP:            return (float)countPaymentCharacter >= _achievements.value1; 
+                case staticDefine.achievement.PAYMENTSHOP:            return countPaymentCharacter >= _achievements.value1; 
             }
         }
         return false;

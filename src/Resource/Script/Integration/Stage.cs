@@ -90,7 +90,6 @@ namespace Integration
 				return false;
 			}
 			
-			StaticDataInfomation _staticInfo = GameDataMgr.instance.getGameData<StaticDataInfomation>(define.GameDataType.StaticDataInfomation);
 			vStage = _stage;
 			string[] _appearArray = utillity.Parser.parserFromSplit(vStage.appearBlocks, ":");
 			string[] _appearPercent = utillity.Parser.parserFromSplit(vStage.appearBlockPercents, ":");

@@ -304,7 +304,7 @@ public class E_InGameUI : Entity, TouchMgr.ITouchEvent, IDataInfomation, UnityAd
     {
 		SaveInfomation _save		= SingletonObject<GameDataMgr>.instance.getGameData<SaveInfomation>(define.GameDataType.SaveInfomation);
 
-		float _blockFloat			= Mathf.RoundToInt((float)_save.highCombo * 0.8f);
+		float _blockFloat			= Mathf.RoundToInt(_save.highCombo * 0.8f);
 		string _blockInt			= _blockFloat.ToString();
 
 		float _percentPer			= 1f;

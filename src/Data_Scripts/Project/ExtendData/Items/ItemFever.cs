@@ -84,8 +84,8 @@ namespace Extends
 			StaticDataInfomation	lInfo			= SingletonObject<GameDataMgr>.instance.getGameData<StaticDataInfomation>(GameDataType.StaticDataInfomation);
 			if(_item == null || _item.itemIdx == 0)
 			{
-				vItem						= lInfo.items.get((ulong)0);
-				vFever						= lInfo.fevers.get((ulong)1);
+				vItem						= lInfo.items.get(0);
+				vFever						= lInfo.fevers.get(1);
 				for(int i=0; i<lInfo.feverLevels.count; ++i)
 				{
 					feverLevel lTemp = lInfo.feverLevels.get(i);

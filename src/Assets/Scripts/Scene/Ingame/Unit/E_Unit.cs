@@ -775,7 +775,7 @@ public class E_Unit : Entity, E_GameColliderMgr.ICollider
                 break;
         }
 
-        return _value = (ulong)_number;
+        return (ulong)_number;
     }
     public void onPushItem(item _item)
     {
