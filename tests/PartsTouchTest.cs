@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Parts nothing in the game places: TouchEvent (NDrag.cs) and the map scrollers it feeds, TouchMgr's world camera.
+// Parts nothing in the game places: TouchEvent and the map scrollers it feeds, TouchMgr's world camera.
 public class PartsTouchTest
 {
     // a plain (not ITouchEvent) delegate target: logs each finger's type and position
